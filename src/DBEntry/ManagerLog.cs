@@ -1,0 +1,9 @@
+namespace NtripCaster.DBEntry
+{
+    /// <summary>
+    /// Empty class with no members.
+    /// </summary>
+    class ManagerLog
+    {
+    }
+}
