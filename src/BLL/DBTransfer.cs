@@ -65,7 +65,7 @@ namespace NtripCaster.BLL
                         // The shared SQLite event is held from here until the finally, covering
                         // the reset and the vacuum.
                         NtripCasterMain.autoEventSQlite.WaitOne();
-                        DBUtils.InitialDB();
+                        NtripCaster.DBEntitySQLite.DBUtils.InitialDB();
                         long interval = getSpanTime();
                         // The next run is one full next-month length away, e.g. 31 × 86,400,000 =
                         // 2,678,400,000 ms, which fits the Timer's long range.
@@ -119,7 +119,7 @@ namespace NtripCaster.BLL
         /// <param name="dbFilePath">数据库文件路径</param>
         private void VacuumDB(string dbFilePath)
         {
-            DBUtils.VacuumDB(dbFilePath);
+            NtripCaster.DBEntitySQLite.DBUtils.VacuumDB(dbFilePath);
         }
         #endregion
     }
