@@ -1089,7 +1089,8 @@ namespace NtripCaster
 			//隐藏程序
 			if (this.args != null)
 			{
-				this.Visible = false;
+				// Load runs while the form is being shown, so hiding is posted until after that.
+				this.BeginInvoke(new MethodInvoker(this.Hide));
 				this.ShowInTaskbar = false;
 			}
 		}

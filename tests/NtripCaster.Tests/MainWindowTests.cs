@@ -27,6 +27,20 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
+        public void AnyArgumentStartsHidden()
+        {
+            TestDb.Create();
+            using (NtripCasterMain main = new NtripCasterMain(new string[] { "-s" }))
+            {
+                main.Show();
+                Application.DoEvents();
+                Assert.False(main.Visible);
+                Assert.False(main.ShowInTaskbar);
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void DataCountCarriesAt1024PerTier()
         {
             TestDb.Create();
