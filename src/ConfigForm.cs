@@ -189,6 +189,7 @@ namespace NtripCaster
                 if (setting.bUseBasePassWord != 0)
                 {
                     setting.bUseBasePassWord = 0;
+                    isSetChange = true;
                 }
             }
             if (cbStartAuthen.Checked)

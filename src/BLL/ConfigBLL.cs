@@ -45,7 +45,7 @@ namespace NtripCaster.BLL
                 {
                     Registry.CurrentUser.CreateSubKey(regParentPath);
                 }
-                RegistryKey rk = Registry.CurrentUser.OpenSubKey(regPath,true);
+                RegistryKey rk = Registry.CurrentUser.CreateSubKey(regPath);
                 // Writing again replaces the existing value under the same key name, so repeated
                 // calls leave one entry.
                 rk.SetValue(key, appPath, RegistryValueKind.String);
