@@ -207,6 +207,7 @@ namespace NtripCaster
                 if (args.Length > 0)
                 {
                     this.args = args;
+                    this.ShowInTaskbar = false;
                 }
                 xmlCulture = new XMLCulture();
             }
@@ -1091,7 +1092,6 @@ namespace NtripCaster
 			{
 				// Load runs while the form is being shown, so hiding is posted until after that.
 				this.BeginInvoke(new MethodInvoker(this.Hide));
-				this.ShowInTaskbar = false;
 			}
 		}
 

@@ -435,8 +435,6 @@ namespace NtripCaster
         /// <param name="e"></param>
         private void btnCancel_Click(object sender, System.EventArgs e)
         {
-            // Dispose runs before Close, so Close acts on a form that has already been disposed.
-            Dispose();//回收资源
             this.Close();
         }
 

@@ -195,9 +195,6 @@ namespace NtripCaster.BLL
                     {
                         itmpCount++;
                         string tmpStr = string.Format("{0}\t{1}\t{2}\t{3}", t.ID, t.UserName, t.ReceiveTime, t.GGAData);
-                        // Drops the last character of each line, i.e. the final character of
-                        // GGAData.
-                        tmpStr = tmpStr.Substring(0, tmpStr.Length - 1);
                         sw.WriteLine(tmpStr);
                         BroadcastPgbExport(itmpCount);
                     }

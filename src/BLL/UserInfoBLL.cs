@@ -35,8 +35,8 @@ namespace NtripCaster.BLL
 
 
         /// <summary>
-        /// A null list from the query means no broadcast; an empty list is dropped by
-        /// BroadcastSearchedEvent.
+        /// A null list from the query means no broadcast; an empty list is broadcast so the view
+        /// is cleared.
         /// </summary>
         public void SelectUserByPerfix(string strPerfix)
         {
@@ -117,14 +117,10 @@ namespace NtripCaster.BLL
         #region 事件广播方法
 
         /// <summary>
-        /// Empty results raise no event, so listeners do not learn that a search found nothing.
+        /// Empty results are broadcast too, so listeners learn that a search found nothing.
         /// </summary>
         private void BroadcastSearchedEvent(List<UserInfo> list)
         {
-            if (list.Count == 0)
-            {
-                return;
-            }
             if (AllSearchedHandler != null)
             {
                 UserInfoBLL.AllSearchedHandler(list);

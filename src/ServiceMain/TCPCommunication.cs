@@ -100,14 +100,14 @@ namespace NtripCaster.ServiceMain
         }
 
         /// <summary>
-        /// 关闭监听和所有连接
+        /// 关闭监听和所有连接，只关KeepListen已打开的部分
         /// </summary>
         public void CloseService()
         {
             bIsServicing = false;
-            ggaTimer.Dispose();
+            ggaTimer?.Dispose();
             listener.Stop();
-            udpClient.Close();
+            udpClient?.Close();
             List<Node> all;
             lock (nodeLock)
             {

@@ -89,8 +89,7 @@ namespace NtripCaster.Tests
             }
             string[] lines = File.ReadAllLines(path);
             Assert.Equal(3, lines.Length);
-            // The last character of each line (here the data's last character) is cut off.
-            Assert.Equal("1\tann\t" + Begin.AddMinutes(1) + "\t$GPGGA,ann0*4", lines[0]);
+            Assert.Equal("1\tann\t" + Begin.AddMinutes(1) + "\t$GPGGA,ann0*4F", lines[0]);
             Assert.Equal(3, max);
             Assert.Equal(3, value);
         }

@@ -1,4 +1,8 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using NtripCaster.DBEntitySQLite;
 using System.Windows.Forms;
 using Xunit;
 
@@ -27,17 +31,50 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
-        public void AnyArgumentStartsHidden()
+        public void AnyArgumentStartsHiddenAndAutoStartsOnce()
         {
             TestDb.Create();
-            using (NtripCasterMain main = new NtripCasterMain(new string[] { "-s" }))
+            Setting setting = (Setting)typeof(NtripCasterMain).GetField("setting", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            int[] saved = { setting.bAutoStart, setting.Port, setting.UPort };
+            TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
+            tcp.Start();
+            using (UdpClient udp = new UdpClient(0))
             {
-                main.Show();
-                Application.DoEvents();
-                Assert.False(main.Visible);
-                Assert.False(main.ShowInTaskbar);
-                main.Close();
+                setting.Port = ((IPEndPoint)tcp.LocalEndpoint).Port;
+                setting.UPort = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
             }
+            tcp.Stop();
+            setting.bAutoStart = 1;
+            bool visible = true, inTaskbar = true;
+            int starts = 0;
+            try
+            {
+                NtripCasterMain main = new NtripCasterMain(new string[] { "-s" });
+                Timer timer = new Timer { Interval = 500 };
+                timer.Tick += (o, e) =>
+                {
+                    timer.Stop();
+                    visible = main.Visible;
+                    inTaskbar = main.ShowInTaskbar;
+                    // Each start attaches the service handlers once.
+                    starts = Field<Delegate>(main.tcpCommunication, "CasterStateChangedHandler").GetInvocationList().Length;
+                    main.Close();
+                };
+                timer.Start();
+                // Run as Program runs it: under Mono that show raises Load again if Load recreated the
+                // handle. CloseBoxes first takes the quits that earlier tests left queued.
+                Ui.CloseBoxes(() => Application.Run(main));
+                timer.Dispose();
+            }
+            finally
+            {
+                setting.bAutoStart = saved[0];
+                setting.Port = saved[1];
+                setting.UPort = saved[2];
+            }
+            Assert.False(visible);
+            Assert.False(inTaskbar);
+            Assert.Equal(1, starts);
         }
 
         [Fact]

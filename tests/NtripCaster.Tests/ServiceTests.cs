@@ -230,6 +230,14 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
+        public void RefusedListenCanStillBeClosed()
+        {
+            TCPCommunication second = new TCPCommunication();
+            Assert.Throws<SocketException>(() => second.KeepListen(tcpPort, udpPort));
+            second.CloseService();
+        }
+
+        [Fact]
         public void DebugWindowShowsOnlyItsUsersData()
         {
             using (DebugData form = new DebugData("u1"))

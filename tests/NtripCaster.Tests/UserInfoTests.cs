@@ -46,6 +46,7 @@ namespace NtripCaster.Tests
             AddUser("b");
             Assert.Equal(new[] { "ab", "abc" }, Searched(b => b.SelectUserByPerfix("ab")).Select(u => u.UserName));
             Assert.Equal(4, Searched(b => b.SelectUserByPerfix("")).Count);
+            Assert.Empty(Searched(b => b.SelectUserByPerfix("zz")));
         }
 
         [Fact]
