@@ -124,19 +124,19 @@ namespace NtripCaster
                 NtripCasterMain.autoEventSQlite.WaitOne();
                 
                 UserLog UserLog = new UserLog();
-                UserLog.InsertMutiInfo(list);
-                // The completion event is raised only on success; exceptions are swallowed, so
-                // listeners get no signal after a failure.
-                BrodcasetInsertMutiComp();
+                if (!UserLog.InsertMutiInfo(list))
+                    RecvToFile.writeLogFile("UserLog batch insert failed, " + list.Count + " rows not written.");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-            	
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
             }
             finally
             {
                 NtripCasterMain.autoEventSQlite.Set();
             }
+            // The completion event is raised after a failure too; the failure is in the log.
+            BrodcasetInsertMutiComp();
         }
 
         #region 广播消息

@@ -43,8 +43,10 @@ namespace NtripCaster.BLL
                 RegistryKey rkl = Registry.CurrentUser.OpenSubKey(regParentPath, true);
                 if (rkl == null)
                 {
-                    Registry.CurrentUser.CreateSubKey(regParentPath);
+                    Registry.CurrentUser.CreateSubKey(regParentPath).Close();
                 }
+                else
+                    rkl.Close();
                 RegistryKey rk = Registry.CurrentUser.CreateSubKey(regPath);
                 // Writing again replaces the existing value under the same key name, so repeated
                 // calls leave one entry.
@@ -54,13 +56,14 @@ namespace NtripCaster.BLL
             }
             catch (System.Security.SecurityException se)
             {
-                // Only security errors are shown to the user; any other failure silently returns
-                // false.
+                // Security errors and any other failure are shown to the user, then false is
+                // returned.
                 System.Windows.Forms.MessageBox.Show(se.Message);
                 return false;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show(ex.Message);
                 return false;
             }
         }

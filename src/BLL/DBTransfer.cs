@@ -49,6 +49,9 @@ namespace NtripCaster.BLL
         {
             try
             {
+                // The shared SQLite event is held from here until the finally, covering the
+                // backup copy, the reset and the vacuum.
+                NtripCasterMain.autoEventSQlite.WaitOne();
                 try
                 {
                     if (File.Exists("NtripCaster.db"))
@@ -62,16 +65,18 @@ namespace NtripCaster.BLL
                         //在NtripCaster文件夹中保存每月的原始数据库
                         string FromFileName = string.Format(@"{0}\NtripCaster{1}.db", dirNtripCaster, System.DateTime.Now.ToString("yyyyMMddHHmmss"));
                         File.Copy("NtripCaster.db", FromFileName);
-                        // The shared SQLite event is held from here until the finally, covering
-                        // the reset and the vacuum.
-                        NtripCasterMain.autoEventSQlite.WaitOne();
                         NtripCaster.DBEntitySQLite.DBUtils.InitialDB();
                         long interval = getSpanTime();
-                        // The next run is one full next-month length away, e.g. 31 × 86,400,000 =
-                        // 2,678,400,000 ms, which fits the Timer's long range.
+                        // The next run is at 00:00 on the 1st of next month; a 31-day month is at
+                        // most 31 × 86,400,000 = 2,678,400,000 ms, which fits the Timer's long range.
                         timer.Change(interval, interval);
                         //对原始数据库压缩
                         VacuumDB(FromFileName);
+                    }
+                    else
+                    {
+                        long interval = getSpanTime();
+                        timer.Change(interval, interval);
                     }
                 }
                 catch (Exception ex)
@@ -84,7 +89,7 @@ namespace NtripCaster.BLL
             }
             finally
             {
-                // Runs on every path, including when the wait above was never reached.
+                // Runs on every path; the wait above is the first step of the try.
                 NtripCasterMain.autoEventSQlite.Set();
             }
         }
@@ -95,7 +100,7 @@ namespace NtripCaster.BLL
         private long getSpanTime()
         {
             DateTime dwDateTime = System.DateTime.Now.AddMonths(1);
-            long result = System.DateTime.DaysInMonth(dwDateTime.Year, dwDateTime.Month) * 24L * 3600000L;
+            long result = (long)(new DateTime(dwDateTime.Year, dwDateTime.Month, 1) - System.DateTime.Now).TotalMilliseconds;
             return result;
         }
         /// <summary>

@@ -138,8 +138,8 @@ namespace NtripCaster.BLL
 
             try
             {
-                // A .KML path gets the tab-separated text writer, not a spreadsheet.
-                if (extenName.Equals(".KML"))
+                // A .TXT or .KML path gets the tab-separated text writer, not a spreadsheet.
+                if (extenName.Equals(".TXT") || extenName.Equals(".KML"))
                 {
                     Write2TXT(username, dtBeginTime, dtEndTime,
                          filePath, totalCount,bPrefixSearch);
@@ -168,8 +168,8 @@ namespace NtripCaster.BLL
         public void Write2TXT(string username, DateTime dtBeginTime, DateTime dtEndTime,
               string filePath, int totalCount, bool bPrefixSearch)
         {
-            // Append mode adds to an existing file rather than overwriting it.
-            FileStream fs = new FileStream(filePath, FileMode.Append);
+            // Create mode replaces an existing file rather than adding to it.
+            FileStream fs = new FileStream(filePath, FileMode.Create);
             StreamWriter sw = new StreamWriter(fs, Encoding.Default);
             try
             {
@@ -223,36 +223,36 @@ namespace NtripCaster.BLL
                 System.Windows.Forms.MessageBox.Show("本机没安装excel组件");
                 return;
             }
-            Workbook xBook;
+            Workbook xBook = null;
             Worksheet xSheet;
-            if (File.Exists(filePath))
-            {
-                #region
-                xApp.Workbooks.Open(filePath,
-                    Type.Missing, false,
-                    Type.Missing, Type.Missing,
-                    Type.Missing, Type.Missing,
-                    Type.Missing, Type.Missing,
-                    Type.Missing, Type.Missing,
-                    Type.Missing, Type.Missing);
-                // Takes the first open workbook, which here is the one just opened.
-                xBook = xApp.Workbooks[1];
-                xSheet = (Worksheet)xBook.ActiveSheet;
-                #endregion
-            }
-            else
-            {
-                //创建新工作簿
-                xBook = xApp.Workbooks.Add(true);
-                //创建新的工作表
-                xSheet = (Worksheet)xBook.ActiveSheet;
-            }
-
-            GGAInfo _gga = new GGAInfo();
-            List<GGAInfo> result = null;
-            int allPageCount = (int)Math.Ceiling((float)totalCount / (float)nPageExportCount);
             try
             {
+                if (File.Exists(filePath))
+                {
+                    #region
+                    xApp.Workbooks.Open(filePath,
+                        Type.Missing, false,
+                        Type.Missing, Type.Missing,
+                        Type.Missing, Type.Missing,
+                        Type.Missing, Type.Missing,
+                        Type.Missing, Type.Missing,
+                        Type.Missing, Type.Missing);
+                    // Takes the first open workbook, which here is the one just opened.
+                    xBook = xApp.Workbooks[1];
+                    xSheet = (Worksheet)xBook.ActiveSheet;
+                    #endregion
+                }
+                else
+                {
+                    //创建新工作簿
+                    xBook = xApp.Workbooks.Add(true);
+                    //创建新的工作表
+                    xSheet = (Worksheet)xBook.ActiveSheet;
+                }
+
+                GGAInfo _gga = new GGAInfo();
+                List<GGAInfo> result = null;
+                int allPageCount = (int)Math.Ceiling((float)totalCount / (float)nPageExportCount);
 
                 for (int pageIndex = 0; pageIndex < allPageCount; pageIndex++)
                 {
@@ -311,9 +311,10 @@ namespace NtripCaster.BLL
             finally
             {
                 xSheet = null;
-                // Runs even after a failure so Excel is closed and the COM object released;
-                // otherwise the Excel process stays alive.
-                xBook.Close(true, Type.Missing, Type.Missing);
+                // Runs even after a failure, also when opening the workbook failed, so Excel is
+                // closed and the COM object released; otherwise the Excel process stays alive.
+                if (xBook != null)
+                    xBook.Close(true, Type.Missing, Type.Missing);
                 xBook = null;
                 //关闭EXCEL.EXE
                 xApp.Quit();
@@ -326,7 +327,7 @@ namespace NtripCaster.BLL
         #region 插入
         public void InsertMuti(object o)
         {
-            // If o is not a List<IDBGetWriteStr>, list is null and the failure is swallowed by the
+            // If o is not a List<IDBGetWriteStr>, list is null and the failure is logged by the
             // catch.
             List<IDBGetWriteStr> list = o as List<IDBGetWriteStr>;
             GGAInfo _ggaInfo = new GGAInfo();
@@ -341,16 +342,19 @@ namespace NtripCaster.BLL
                     // the caller.
                     if (_ggaInfo.InsertMuti(list))
                         list.Clear();
+                    else
+                        RecvToFile.writeLogFile("GGA batch insert failed, " + list.Count + " rows not written.");
                 }
             }
             catch (Exception ex)
             {
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
             }
             finally
             {
                 NtripCasterMain.autoEventSQlite.Set();
             }
-            // Completion is broadcast even when the insert failed.
+            // Completion is broadcast even when the insert failed; the failure is in the log.
             BroadcastInsertComp();
         }
 

@@ -69,19 +69,22 @@ namespace NtripCaster.Tests
             Assert.Equal(new[] { "ab", "ab", "abc" }, prefix.Item2.Select(g => g.UserName));
         }
 
-        [Fact]
-        public void ExportToKmlWritesOneTabSeparatedLinePerRow()
+        [Theory]
+        [InlineData("out.kml")]
+        [InlineData("out.txt")]
+        public void ExportToKmlOrTxtReplacesTheFileWithOneTabSeparatedLinePerRow(string name)
         {
             string dir = TestDb.Create();
             AddRows("ann", 3);
             AddRows("bob", 1);
-            string path = dir + "out.kml";
+            string path = dir + name;
+            File.WriteAllText(path, "an earlier export\n");
             int max = -1, value = -1;
             GGAInfoBLL.SetPgbMaxValue hm = n => max = n;
             GGAInfoBLL.SetProgressBarValue hv = n => value = n;
             GGAInfoBLL.SetPgbMaxValueHandler += hm;
             GGAInfoBLL.SetPgbValueHandler += hv;
-            try { new GGAInfoBLL().ExportGGAInfo("ann", Begin, End, path, new[] { "a", "b", "c", "d" }, false); }
+            try { Assert.Empty(Ui.CloseBoxes(() => new GGAInfoBLL().ExportGGAInfo("ann", Begin, End, path, new[] { "a", "b", "c", "d" }, false))); }
             finally
             {
                 GGAInfoBLL.SetPgbMaxValueHandler -= hm;

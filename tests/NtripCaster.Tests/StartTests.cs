@@ -54,5 +54,41 @@ namespace NtripCaster.Tests
             }
             File.Delete(added[0]);
         }
+
+        [Fact]
+        public void MonthlyTransferWaitsForTheDatabaseGateBeforeCopying()
+        {
+            string dir = TestDb.Create();
+            string empty = Directory.CreateDirectory(dir + "empty").FullName;
+            string backupDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "NtripCaster");
+            Func<string[]> files = () => Directory.Exists(backupDir) ? Directory.GetFiles(backupDir) : new string[0];
+            Func<int> backups = () => files().Length;
+            string[] first = files();
+            string oldDir = Environment.CurrentDirectory;
+            try
+            {
+                // Another writer holds the gate: with and without a database file, the transfer
+                // neither copies nor releases the gate until the writer is done.
+                foreach (string workDir in new[] { dir, empty })
+                {
+                    Environment.CurrentDirectory = workDir;
+                    int before = backups();
+                    Assert.True(NtripCasterMain.autoEventSQlite.WaitOne(0));
+                    System.Threading.Thread transfer = new System.Threading.Thread(() => new DBTransfer().transferDataByMonth(null));
+                    transfer.Start();
+                    Assert.False(transfer.Join(1000));
+                    Assert.Equal(before, backups());
+                    Assert.False(NtripCasterMain.autoEventSQlite.WaitOne(0));
+                    NtripCasterMain.autoEventSQlite.Set();
+                    transfer.Join();
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = oldDir;
+                foreach (string f in Array.FindAll(files(), f => Array.IndexOf(first, f) < 0))
+                    File.Delete(f);
+            }
+        }
     }
 }

@@ -131,5 +131,24 @@ namespace NtripCaster.Tests
                 main.Dispose();
             }
         }
+
+        [Fact]
+        public void Failed_event_insert_is_logged_and_still_completes()
+        {
+            string log = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NtripCaster.log");
+            long logLength = System.IO.File.Exists(log) ? new System.IO.FileInfo(log).Length : 0;
+            bool completed = false;
+            UserLogBLL.InsertMutiCompleted done = () => completed = true;
+            UserLogBLL.InsertMutiCompHandler += done;
+            ConfigFile.ResetDataConString("/no-such-folder/");
+            try { new UserLogBLL().InsertMuti(new List<IDBGetWriteStr> { new UserLog("rover1", DateTime.Now, "Online") }); }
+            finally
+            {
+                UserLogBLL.InsertMutiCompHandler -= done;
+                TestDb.Create();
+            }
+            Assert.True(completed);
+            Assert.True(new System.IO.FileInfo(log).Length > logLength);
+        }
     }
 }
