@@ -108,6 +108,12 @@ namespace NtripCaster
             isSetChange = false;
             try
             {
+                //用于标记端口是否越界，在写入共享的setting之前检查
+                if (int.Parse(mbListenPort.Text) > 65535 || int.Parse(mbUPort.Text) > 65535 || int.Parse(mbWebPort.Text) > 65535)
+                {
+                    MessageBox.Show(xmlCulture.getSingleNodeValue("/Document/Config/PortOverRange"));
+                    return false;
+                }
                 if (!setting.IP.Equals(mbIPAddress.Text))
                 {
                     setting.IP = mbIPAddress.Text;
@@ -129,12 +135,6 @@ namespace NtripCaster
                 {
                     setting.WebPort = int.Parse(mbWebPort.Text);
                     isSetChange = true;
-                }
-                //用于标记端口是否越界
-                if (setting.Port > 65535 || setting.UPort > 65535)
-                {
-                    MessageBox.Show(xmlCulture.getSingleNodeValue("/Document/Config/PortOverRange"));
-                    return false;
                 }
             }
             catch (Exception) 

@@ -50,8 +50,8 @@ namespace NtripCaster
 
 		public void InitialEventHandler()
 		{
-            // The handlers are static events, so every form instance adds itself and none of them
-            // unsubscribes in this file.
+            // The handlers are static events, so every form instance adds itself and OnClosing
+            // removes it again.
             UserInfoBLL.AllSearchedHandler += new UserInfoBLL.UserSearched(UserSearchedUpdate);
 			UserInfoBLL.InsertedHandler += new UserInfoBLL.UserInserted(UserInsertedUpdate);
 			UserInfoBLL.UpdatedHandler += new UserInfoBLL.UserUpdated(UserUpdated);
@@ -290,6 +290,18 @@ namespace NtripCaster
         private void btnExitUserManage_Click(object sender, EventArgs e)
         {
             this.Close();
+        }
+
+        /// <summary>
+        /// Detaches the static UserInfoBLL handlers, so a closed form is no longer called.
+        /// </summary>
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            UserInfoBLL.AllSearchedHandler -= new UserInfoBLL.UserSearched(UserSearchedUpdate);
+            UserInfoBLL.InsertedHandler -= new UserInfoBLL.UserInserted(UserInsertedUpdate);
+            UserInfoBLL.UpdatedHandler -= new UserInfoBLL.UserUpdated(UserUpdated);
+            UserInfoBLL.DeletedHandler -= new UserInfoBLL.UserDeleted(UserDeleteUpdate);
         }
 
         private void lvUserInfoDetails_MouseDoubleClick(object sender, MouseEventArgs e)

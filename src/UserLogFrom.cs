@@ -172,6 +172,7 @@ namespace NtripCaster
             this.dtpEndTime.Font = null;
             this.dtpEndTime.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dtpEndTime.Name = "dtpEndTime";
+            this.dtpEndTime.ValueChanged += new System.EventHandler(this.tbxUserName_TextChanged);
             // 
             // dtpBeginTime
             // 
@@ -183,6 +184,7 @@ namespace NtripCaster
             this.dtpBeginTime.Font = null;
             this.dtpBeginTime.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dtpBeginTime.Name = "dtpBeginTime";
+            this.dtpBeginTime.ValueChanged += new System.EventHandler(this.tbxUserName_TextChanged);
             // 
             // groupBox2
             // 
@@ -597,8 +599,8 @@ namespace NtripCaster
             lblTotalPages.Text = xmlCulture.getSingleNodeValue("/Document/Pages/TotalPages").Trim() + nPages;
         }
         /// <summary>
-        /// Any name change disables paging because nPages belongs to the previous query; the user
-        /// must search again.
+        /// Any name or date change disables paging because nPages belongs to the previous query;
+        /// the user must search again.
         /// </summary>
         private void tbxUserName_TextChanged(object sender, EventArgs e)
         {

@@ -34,6 +34,15 @@ namespace NtripCaster.Tests
             AddUser("ann");
             AddUser("bob");
             Assert.Equal(new[] { "ann", "bob" }, Searched(b => b.SelectAllUser()).Select(u => u.UserName));
+
+            // The window lists them too; once closed, later account changes no longer reach it.
+            UserInfoForm form = new UserInfoForm();
+            form.Show();
+            System.Windows.Forms.ListView list = Ui.Get<System.Windows.Forms.ListView>(form, "lvUserInfoDetails");
+            Assert.Equal(2, list.Items.Count);
+            form.Close();
+            new UserInfoBLL().InsertSingleUser(new UserInfo { UserName = "cid", LimitTime = DateTime.Now });
+            Assert.Equal(2, list.Items.Count);
         }
 
         [Fact]

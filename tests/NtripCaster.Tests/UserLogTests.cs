@@ -65,6 +65,11 @@ namespace NtripCaster.Tests
             Ui.Call(form, "btnFormerPage_Click", null, EventArgs.Empty);
             Assert.Equal(10, Names().Count);
             Assert.False(Ui.Get<Button>(form, "btnFormerPage").Enabled);
+
+            // A changed date range belongs to no page count yet: paging waits for the next search.
+            Ui.Get<DateTimePicker>(form, "dtpEndTime").Value = new DateTime(2024, 1, 4);
+            Assert.False(Ui.Get<Button>(form, "btnNextPage").Enabled);
+            Assert.False(Ui.Get<Button>(form, "btnGo").Enabled);
         }
 
         [Theory]
