@@ -28,11 +28,13 @@ namespace NtripCaster
 		/// insert order delete modefy
 		/// </summary>
 		/// <param name="strSql">Precompiler sentence</param>
+		/// <param name="values">values for the sentence's ? marks, in order</param>
 		/// <returns></returns>
-		public static bool ExecuteNoneQuery(string strSql)
+		public static bool ExecuteNoneQuery(string strSql, params object[] values)
 		{
             OleDbConnection oleConn = GetOleDbConnection();
             OleDbCommand oleCmd = new OleDbCommand(strSql, oleConn);
+            AddParameters(oleCmd, values);
 
             try
             {
@@ -69,10 +71,12 @@ namespace NtripCaster
 		/// </summary>
 		/// <param name="oleConn"></param>
 		/// <param name="strSelectSql">precompiler SQL Sentence</param>
+		/// <param name="values">values for the sentence's ? marks, in order</param>
 		/// <returns></returns>
-		public static OleDbDataReader ExecuteQuery(OleDbConnection oleConn, string strSelectSql)
+		public static OleDbDataReader ExecuteQuery(OleDbConnection oleConn, string strSelectSql, params object[] values)
 		{
 			OleDbCommand cmd = new OleDbCommand(strSelectSql, oleConn);
+			AddParameters(cmd, values);
 			try
 			{
 				// Opens the connection only when it is closed. The caller owns the connection and
@@ -93,6 +97,23 @@ namespace NtripCaster
             {
                 return null;
             }
+		}
+
+		/// <summary>
+		/// Binds the values to the ? marks in order. A DateTime goes as OleDbType.Date, so no date
+		/// text in the machine's format is involved; Access refuses the default DBTimeStamp for a
+		/// time with fractions of a second.
+		/// </summary>
+		private static void AddParameters(OleDbCommand cmd, object[] values)
+		{
+			foreach (object value in values)
+			{
+				OleDbParameter parameter = cmd.Parameters.AddWithValue("?", value);
+				if (value is DateTime)
+				{
+					parameter.OleDbType = OleDbType.Date;
+				}
+			}
 		}
 	}
 }

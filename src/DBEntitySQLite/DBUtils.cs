@@ -45,16 +45,20 @@ namespace NtripCaster.DBEntitySQLite
             {
                 if (sqlConn.State != ConnectionState.Open)
                     sqlConn.Open();
-                // Returns true only if at least one row changed; SQL errors are swallowed and give
+                // Returns true only if at least one row changed; SQL errors are logged and give
                 // false.
                 int nExecute = sqlComm.ExecuteNonQuery();
                 if (nExecute > 0)
                     return true;
             }
             catch (InvalidOperationException ex)
-            { }
+            {
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
+            }
             catch (SQLiteException ex)
-            { }
+            {
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
+            }
             finally
             {
                 if (sqlConn.State == ConnectionState.Open)
@@ -94,6 +98,7 @@ namespace NtripCaster.DBEntitySQLite
             }
             catch (Exception ex)
             {
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
                 if (st != null)
                     st.Rollback();
                 return false;
@@ -121,12 +126,14 @@ namespace NtripCaster.DBEntitySQLite
             }
             catch (InvalidOperationException ex)
             {
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
                 if (sqlDr != null && !sqlDr.IsClosed)
                     sqlDr.Close();
                 return null;
             }
             catch (SQLiteException ex)
             {
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
                 if (sqlDr != null && !sqlDr.IsClosed)
                     sqlDr.Close();
                 return null;

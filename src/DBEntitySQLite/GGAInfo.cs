@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Data.SQLite;
 using NtripCaster.Interface;
@@ -75,14 +76,14 @@ namespace NtripCaster.DBEntitySQLite
             // at beginTime or endTime is left out. The fixed-width yyyy-MM-dd HH:mm:ss text sorts
             // the same way as the times it represents, so comparing it as text gives the right
             // order.
-            string strSelect = "select * from GGAInfo where receiveTime > '" + beginTime.ToString(strDTFormat) + "' and receiveTime< '" + endTime.ToString(strDTFormat) + "';";
+            string strSelect = "select * from GGAInfo where receiveTime > '" + beginTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and receiveTime< '" + endTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "';";
             return SelectGGAInfoCollection(strSelect);
         }
 
         public List<GGAInfo> SelectByUNameAndDTime(string userName, DateTime beginTime, DateTime endTime)
         {
             string strDTFormat = "yyyy-MM-dd HH:mm:ss";
-            string strSelect = "select * from GGAInfo where receiveTime > '" + beginTime.ToString(strDTFormat) + "' and receiveTime< '" + endTime.ToString(strDTFormat) + "' and username='" + EscapeSql(userName) + "';";
+            string strSelect = "select * from GGAInfo where receiveTime > '" + beginTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and receiveTime< '" + endTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and username='" + EscapeSql(userName) + "';";
             return SelectGGAInfoCollection(strSelect);
         }
 
@@ -122,18 +123,19 @@ namespace NtripCaster.DBEntitySQLite
                 }
                 return GGAInfoList;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // If reading fails part-way, the rows read so far are returned, so the caller
-                // cannot tell a partial list from a complete one.
+                // If reading fails part-way, the error is logged and the rows read so far are
+                // returned.
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
                 return GGAInfoList;
             }
             finally
             {
-                // The reader is closed before the connection it reads from. The connection is
-                // closed only if it is still open, so this block also runs cleanly when the query
-                // failed.
-                if (!reader.IsClosed)
+                // The reader is closed before the connection it reads from. A failed query gives
+                // no reader, and the connection is closed only if it is still open, so this block
+                // also runs cleanly when the query failed.
+                if (reader != null && !reader.IsClosed)
                 {
                     reader.Close();
                 }
@@ -160,7 +162,7 @@ namespace NtripCaster.DBEntitySQLite
         {
             // ID is left out so the database assigns it. This instance's ID stays at its current
             // value after the insert.
-            string strInsert = "insert into GGAInfo(UserName,ReceiveTime,GGAData) values('" + EscapeSql(this.UserName) + "','" + this.ReceiveTime.ToString("yyyy-MM-dd HH:mm:ss") + "','" + EscapeSql(this.GGAData) + "');";
+            string strInsert = "insert into GGAInfo(UserName,ReceiveTime,GGAData) values('" + EscapeSql(this.UserName) + "','" + this.ReceiveTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','" + EscapeSql(this.GGAData) + "');";
             return strInsert;
         }
 
@@ -171,7 +173,7 @@ namespace NtripCaster.DBEntitySQLite
         {
             // Every column is overwritten, and the target row is chosen by ID alone. An instance
             // that was not loaded from the database has ID 0.
-            string strUpdate = "update GGAInfo Set UserName='" + EscapeSql(this.UserName) + "',ReceiveTime= '" + this.ReceiveTime.ToString("yyyy-MM-dd HH:mm:ss") + "', " +
+            string strUpdate = "update GGAInfo Set UserName='" + EscapeSql(this.UserName) + "',ReceiveTime= '" + this.ReceiveTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "', " +
                 "GGAData='" + EscapeSql(this.GGAData) + "' where [id]=" + this.ID + ";";
             return strUpdate;
         }
@@ -198,7 +200,7 @@ namespace NtripCaster.DBEntitySQLite
             int nOffset = nPageCount * nPageIndex;
 
             string strDTFormat = "yyyy-MM-dd HH:mm:ss";
-            string strSelect = "select * from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat) + "'" +
+            string strSelect = "select * from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "'" +
                 " and username='" + EscapeSql(username) + "' limit " + nPageCount + " offset " + nOffset + ";";
             return SelectGGAInfoCollection(strSelect);
         }
@@ -210,7 +212,7 @@ namespace NtripCaster.DBEntitySQLite
             int nOffset = nPageCount * nPageIndex;
 
             string strDTFormat = "yyyy-MM-dd HH:mm:ss";
-            string strSelect = "select * from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat) + "'" +
+            string strSelect = "select * from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "'" +
                 " limit " + nPageCount + " offset " + nOffset + ";";
             return SelectGGAInfoCollection(strSelect);
         }
@@ -218,13 +220,13 @@ namespace NtripCaster.DBEntitySQLite
         public int selectCountByNameAndTime(string username, DateTime dtBeginTime, DateTime dtEndTime)
         {
             string strDTFormat = "yyyy-MM-dd HH:mm:ss";
-            string strSelectCount = "select Count(*) from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat) + "' and username='" + EscapeSql(username) + "';";
+            string strSelectCount = "select Count(*) from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and username='" + EscapeSql(username) + "';";
             return DBUtils.selectRecordsCount(strSelectCount);
         }
         public int selectCountByTime(DateTime dtBeginTime, DateTime dtEndTime)
         {
             string strDTFormat = "yyyy-MM-dd HH:mm:ss";
-            string strSelectCount = "select Count(*) from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat) + "';";
+            string strSelectCount = "select Count(*) from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "';";
             return DBUtils.selectRecordsCount(strSelectCount);
         }
         public int selectCountByUPrefixAndTime(string username, DateTime dtBeginTime, DateTime dtEndTime)
@@ -238,7 +240,7 @@ namespace NtripCaster.DBEntitySQLite
             string strDTFormat = "yyyy-MM-dd HH:mm:ss";
             // The trailing % makes this a prefix match. For example, "ab" matches "ab", "abc" and
             // "ab1".
-            string strSelectCount = "select Count(*) from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat) + "' and username like '" + EscapeSql(username) + "%';";
+            string strSelectCount = "select Count(*) from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and username like '" + EscapeSql(username) + "%';";
             return DBUtils.selectRecordsCount(strSelectCount);
         }
         public List<GGAInfo> selectByUPrefixAndTimeOnPageIndex(string username, DateTime dtBeginTime, DateTime dtEndTime, int nPageIndex, int nPageCount)
@@ -249,7 +251,7 @@ namespace NtripCaster.DBEntitySQLite
             string strDTFormat = "yyyy-MM-dd HH:mm:ss";
             // Uses the same prefix pattern as selectCountByUPrefixAndTime, so the page count
             // computed from that method lines up with these pages.
-            string strSelect = "select * from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat) + "'" +
+            string strSelect = "select * from GGAInfo where receiveTime > '" + dtBeginTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and receiveTime< '" + dtEndTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "'" +
                 " and username like '" + EscapeSql(username) + "%' limit " + nPageCount + " offset " + nOffset + ";";
             return SelectGGAInfoCollection(strSelect);
         }
@@ -263,7 +265,7 @@ namespace NtripCaster.DBEntitySQLite
         public List<GGAInfo> SelectByUPrefixAndDTime(string userName, DateTime beginTime, DateTime endTime)
         {
             string strDTFormat = "yyyy-MM-dd HH:mm:ss";
-            string strSelect = "select * from GGAInfo where receiveTime > '" + beginTime.ToString(strDTFormat) + "' and receiveTime< '" + endTime.ToString(strDTFormat) + "' and username like '" + EscapeSql(userName) + "%';";
+            string strSelect = "select * from GGAInfo where receiveTime > '" + beginTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and receiveTime< '" + endTime.ToString(strDTFormat, CultureInfo.InvariantCulture) + "' and username like '" + EscapeSql(userName) + "%';";
             return SelectGGAInfoCollection(strSelect);
         }
     }

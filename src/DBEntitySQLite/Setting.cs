@@ -89,12 +89,14 @@ namespace NtripCaster.DBEntitySQLite
             string strSQLCmd = "select * from Setting ;";
             SQLiteConnection sqlliteConnection = DBUtils.GetSQLiteConnection();
             SQLiteCommand sqlliteCommandx = new SQLiteCommand(strSQLCmd,sqlliteConnection);
+            SQLiteDataReader sqlliteReader = null;
             try
             {
                 sqlliteConnection.Open();
-                SQLiteDataReader sqlliteReader = sqlliteCommandx.ExecuteReader();
+                sqlliteReader = sqlliteCommandx.ExecuteReader();
                 if (!sqlliteReader.Read())
                 {
+                    sqlliteReader.Close();
                     sqlliteConnection.Close();
                     return;
                 }
@@ -118,8 +120,13 @@ namespace NtripCaster.DBEntitySQLite
                 sqlliteConnection.Close();
                 return;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
+                if (sqlliteReader != null)
+                {
+                    sqlliteReader.Close();
+                }
                 sqlliteConnection.Close();
                 return;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Data.SQLite;
 using NtripCaster.Interface;
 
@@ -106,7 +107,7 @@ namespace NtripCaster.DBEntitySQLite
             command.Parameters.AddWithValue("@Company", Company ?? string.Empty);
             command.Parameters.AddWithValue("@Contact", Contact ?? string.Empty);
             command.Parameters.AddWithValue("@Telephone", Telephone ?? string.Empty);
-            command.Parameters.AddWithValue("@LimitTime", LimitTime.ToString(dateTimeFormat));
+            command.Parameters.AddWithValue("@LimitTime", LimitTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture));
             command.Parameters.AddWithValue("@ID", ID);
             try
             {
@@ -182,14 +183,14 @@ namespace NtripCaster.DBEntitySQLite
         {
             return "insert into UserInfo(UserName,UserPassword,Company,Contact,Telephone,LimitTime) values('"
                 + EscapeSql(UserName) + "','" + EscapeSql(UserPassword) + "','" + EscapeSql(Company) + "','"
-                + EscapeSql(Contact) + "','" + EscapeSql(Telephone) + "','" + LimitTime.ToString(dateTimeFormat) + "');";
+                + EscapeSql(Contact) + "','" + EscapeSql(Telephone) + "','" + LimitTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture) + "');";
         }
 
         public string GetUpdateStr()
         {
             return "update UserInfo set UserName='" + EscapeSql(UserName) + "',UserPassword='" + EscapeSql(UserPassword)
                 + "',Company='" + EscapeSql(Company) + "',Contact='" + EscapeSql(Contact) + "',Telephone='" + EscapeSql(Telephone)
-                + "',LimitTime='" + LimitTime.ToString(dateTimeFormat) + "' where ID=" + ID + ";";
+                + "',LimitTime='" + LimitTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture) + "' where ID=" + ID + ";";
         }
 
         public string GetDeleteStr()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Data.SQLite;
 using System.Data.OleDb;
@@ -54,7 +55,7 @@ namespace NtripCaster.DBEntitySQLite
             string dateFormat = "yyyy-MM-dd HH:mm:ss";
             // Both bounds are exclusive, so events at exactly beginTime or endTime are left out.
             string strSql = "select * from UserLog where realtime > '"
-                           + beginTime.ToString(dateFormat) + "' and realTime< '" + endTime.ToString(dateFormat) + "';";
+                           + beginTime.ToString(dateFormat, CultureInfo.InvariantCulture) + "' and realTime< '" + endTime.ToString(dateFormat, CultureInfo.InvariantCulture) + "';";
 
             return this.SelectUserLogCollection(strSql);
         }
@@ -76,7 +77,7 @@ namespace NtripCaster.DBEntitySQLite
         {
             string dateFormat = "yyyy-MM-dd HH:mm:ss";
             string strSql = "select * from UserLog where realtime > '"
-                           + beginTime.ToString(dateFormat) + "' and realTime< '" + endTime.ToString(dateFormat)
+                           + beginTime.ToString(dateFormat, CultureInfo.InvariantCulture) + "' and realTime< '" + endTime.ToString(dateFormat, CultureInfo.InvariantCulture)
                            + "' and username='" + EscapeSql(userName) + "';";
 
             return this.SelectUserLogCollection(strSql);
@@ -106,8 +107,8 @@ namespace NtripCaster.DBEntitySQLite
         }
 
         /// <summary>
-        /// Errors while reading return the partial list; the reader and connection are closed in
-        /// every case.
+        /// Errors while reading are logged and return the partial list; the reader and connection
+        /// are closed in every case.
         /// </summary>
         public List<UserLog> SelectUserLogCollection(string strSql)
         {
@@ -124,13 +125,14 @@ namespace NtripCaster.DBEntitySQLite
                 }
                 return userLogCollection;
             }
-            catch(Exception)
+            catch(Exception ex)
             {
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
                 return userLogCollection;
             }
             finally
             {
-                if (!reader.IsClosed)
+                if (reader != null && !reader.IsClosed)
                 {
                     reader.Close();
                 }
@@ -158,7 +160,7 @@ namespace NtripCaster.DBEntitySQLite
         {
             string dateTimeFormat = "yyyy-MM-dd HH:mm:ss";
             string strSqlInsert = "insert into UserLog(username,realtime,event) values('"
-                + EscapeSql(this.UserName) + "','" + this.RealTime.ToString(dateTimeFormat) + "','" + EscapeSql(this.Event) + "');";
+                + EscapeSql(this.UserName) + "','" + this.RealTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture) + "','" + EscapeSql(this.Event) + "');";
 
             return strSqlInsert;
         }
@@ -167,7 +169,7 @@ namespace NtripCaster.DBEntitySQLite
         {
             string dateTimeFormat = "yyyy-MM-dd HH:mm:ss";
             string strSqlUpdate = "update UserLog set username='" + EscapeSql(this.UserName)
-                + "',realtime='" + this.RealTime.ToString(dateTimeFormat) + "',event='" + EscapeSql(this.Event)
+                + "',realtime='" + this.RealTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture) + "',event='" + EscapeSql(this.Event)
                 + "' where id=" + this.ID + ";";
 
             return strSqlUpdate;
@@ -194,7 +196,7 @@ namespace NtripCaster.DBEntitySQLite
             int nOffset = nPageCount * nPageIndex;
             string dateTimeFormat = "yyyy-MM-dd HH:mm:ss";
             string strSql = "select * from UserLog where realtime > '"
-                              + dtBeginTime.ToString(dateTimeFormat) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat)
+                              + dtBeginTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture)
                               + "' and username='" + EscapeSql(username) + "' limit " + nPageCount + " offset " + nOffset + ";";
             
 
@@ -209,7 +211,7 @@ namespace NtripCaster.DBEntitySQLite
             int nOffset = nPageCount * nPageIndex;
             string dateTimeFormat = "yyyy-MM-dd HH:mm:ss";
             string strSql = "select * from UserLog where realtime > '"
-                              + dtBeginTime.ToString(dateTimeFormat) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat)
+                              + dtBeginTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture)
                               + "' limit " + nPageCount + " offset " + nOffset + ";";
 
             return this.SelectUserLogCollection(strSql);
@@ -223,7 +225,7 @@ namespace NtripCaster.DBEntitySQLite
         {
             string dateTimeFormat = "yyyy-MM-dd HH:mm:ss";
             string strSql = "select Count(*) from UserLog where realtime > '"
-                          + dtBeginTime.ToString(dateTimeFormat) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat)
+                          + dtBeginTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture)
                           + "' and username='" + EscapeSql(username) + "';";
 
             return DBUtils.selectRecordsCount(strSql);
@@ -234,7 +236,7 @@ namespace NtripCaster.DBEntitySQLite
         {
             string dateTimeFormat = "yyyy-MM-dd HH:mm:ss";
             string strSql = "select Count(*) from UserLog where realtime > '"
-                          + dtBeginTime.ToString(dateTimeFormat) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat)
+                          + dtBeginTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture)
                           + "';";
 
             return DBUtils.selectRecordsCount(strSql);
@@ -247,7 +249,7 @@ namespace NtripCaster.DBEntitySQLite
             // Prefix match: "ab" matches "abc" and "ab". EscapeSql leaves % and _ in the prefix
             // unescaped, so they still act as wildcards.
             string strSql = "select Count(*) from UserLog where realtime > '"
-                          + dtBeginTime.ToString(dateTimeFormat) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat)
+                          + dtBeginTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture)
                           + "' and username like '" + EscapeSql(username) + "%' ;";
 
             int count = DBUtils.selectRecordsCount(strSql);
@@ -265,7 +267,7 @@ namespace NtripCaster.DBEntitySQLite
             int nOffset = nPageCount * nPageIndex;
             string dateTimeFormat = "yyyy-MM-dd HH:mm:ss";
             string strSql = "select * from UserLog where realtime > '"
-                          + dtBeginTime.ToString(dateTimeFormat) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat)
+                          + dtBeginTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture) + "' and realtime< '" + dtEndTime.ToString(dateTimeFormat, CultureInfo.InvariantCulture)
                           + "' and username like '" + EscapeSql(username) + "%' limit " + nPageCount + " offset " + nOffset + ";";
             return this.SelectUserLogCollection(strSql);
         }
@@ -277,7 +279,7 @@ namespace NtripCaster.DBEntitySQLite
         {
             string dateFormat = "yyyy-MM-dd HH:mm:ss";
             string strSql = "select * from UserLog where  realtime > '"
-                           + beginTime.ToString(dateFormat) + "' and realTime< '" + endTime.ToString(dateFormat)
+                           + beginTime.ToString(dateFormat, CultureInfo.InvariantCulture) + "' and realTime< '" + endTime.ToString(dateFormat, CultureInfo.InvariantCulture)
                            + "' and username like '" + EscapeSql(userName) + "%';";
 
             return this.SelectUserLogCollection(strSql);

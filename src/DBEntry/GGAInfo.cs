@@ -18,13 +18,12 @@ namespace NtripCaster.DBEntry
          public string GGAData { set; get; }
          public bool InsertGGAInfo(GGAInfo GGAInfo)
          {
-             // ReceiveTime uses the default ToString, so the stored text follows the current
-             // culture's date format.
-             string strSqlInsert = "insert into GGAInfo('UserName','ReceiveTime','GGAData') values('" 
-                 + EscapeSql(GGAInfo.UserName) + "','" + GGAInfo.ReceiveTime.ToString() + "','" + EscapeSql(GGAInfo.GGAData)
+             // ReceiveTime goes as a date parameter, so the machine's date format plays no part.
+             string strSqlInsert = "insert into GGAInfo(UserName,ReceiveTime,GGAData) values('" 
+                 + EscapeSql(GGAInfo.UserName) + "',?,'" + EscapeSql(GGAInfo.GGAData)
                  + "');";
 
-             return DBUtils.ExecuteNoneQuery(strSqlInsert);
+             return DBUtils.ExecuteNoneQuery(strSqlInsert, GGAInfo.ReceiveTime);
          }
 
          public bool DeleteGGAInfo(string strUser)
@@ -39,20 +38,18 @@ namespace NtripCaster.DBEntry
          /// </summary>
          public List<GGAInfo> SelectByDateTime(DateTime beginTime, DateTime endTime)
          {
-             // The #...# delimiters are OleDb date literals, and the dates are written in the
-             // current culture's format.
-             string strSql = "select * from GGAInfo where receiveTime > #"
-                            + beginTime + "# and receiveTime< #" + endTime + "#;";
+             // The bounds go as date parameters, so the machine's date format plays no part.
+             string strSql = "select * from GGAInfo where receiveTime > ? and receiveTime< ?;";
 
-             return this.SelectGGAInfoCollection(strSql);
+             return this.SelectGGAInfoCollection(strSql, beginTime, endTime);
          }
 
          public List<GGAInfo> SelectByUNameAndDTime(string userName, DateTime beginTime, DateTime endTime)
          {
-             string strSql = "select * from GGAInfo where username='" + EscapeSql(userName) + "' and receiveTime > #"
-                            + beginTime + "# and receiveTime< #" + endTime + "#;";
+             string strSql = "select * from GGAInfo where username='" + EscapeSql(userName) + "' and receiveTime > ?"
+                            + " and receiveTime< ?;";
 
-             return this.SelectGGAInfoCollection(strSql);
+             return this.SelectGGAInfoCollection(strSql, beginTime, endTime);
          }
 
          /// <summary>
@@ -78,13 +75,13 @@ namespace NtripCaster.DBEntry
          }
 
          /// <summary>
-         /// Any read or conversion error ends the loop and returns only the rows read so far, with
-         /// no exception raised.
+         /// Any read or conversion error is logged, ends the loop and returns only the rows read so
+         /// far, with no exception raised.
          /// </summary>
-         public List<GGAInfo> SelectGGAInfoCollection(string strSql)
+         public List<GGAInfo> SelectGGAInfoCollection(string strSql, params object[] values)
          {
              OleDbConnection conn = DBUtils.GetOleDbConnection();
-             OleDbDataReader reader = DBUtils.ExecuteQuery(conn, strSql);
+             OleDbDataReader reader = DBUtils.ExecuteQuery(conn, strSql, values);
              List<GGAInfo> userLogCollection = new List<GGAInfo>();
              try
              {
@@ -96,8 +93,9 @@ namespace NtripCaster.DBEntry
                  }
                  return userLogCollection;
              }
-             catch (Exception)
+             catch (Exception ex)
              {
+                 RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
                  return userLogCollection;
              }
              finally

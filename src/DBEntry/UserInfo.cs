@@ -49,7 +49,10 @@ namespace NtripCaster.DBEntry
             OleDbDataReader oleReader = DBUtils.ExecuteQuery(connection, strCmd);
             try
             {
-                oleReader.Read();
+                if (!oleReader.Read())
+                {
+                    return null;
+                }
                 return GetUserObject(oleReader);
             }
             catch (NullReferenceException)
@@ -147,7 +150,7 @@ namespace NtripCaster.DBEntry
             command.Parameters.AddWithValue("?", user.Company ?? string.Empty);
             command.Parameters.AddWithValue("?", user.Contact ?? string.Empty);
             command.Parameters.AddWithValue("?", user.Telephone ?? string.Empty);
-            command.Parameters.AddWithValue("?", user.LimitTime.ToString());
+            command.Parameters.AddWithValue("?", user.LimitTime).OleDbType = OleDbType.Date;
             try
             {
                 if (connection.State == System.Data.ConnectionState.Closed)

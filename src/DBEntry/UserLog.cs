@@ -43,19 +43,18 @@ namespace NtripCaster.DBEntry
 
         public bool InsertSingleInfo(UserLog userLog)
         {
-            // RealTime goes in through its culture-dependent ToString(), so stored text follows
-            // the machine's date format.
-            String insertStr = "insert into UserLog(username,realtime,event) values('" + EscapeSql(userLog.UserName) + "','" + userLog.RealTime.ToString() + "','" + EscapeSql(userLog.Event) + "');";
+            // RealTime goes as a date parameter, so the machine's date format plays no part.
+            String insertStr = "insert into UserLog(username,realtime,event) values('" + EscapeSql(userLog.UserName) + "',?,'" + EscapeSql(userLog.Event) + "');";
 
-            return DBUtils.ExecuteNoneQuery(insertStr);
+            return DBUtils.ExecuteNoneQuery(insertStr, userLog.RealTime);
         }
 
         public List<UserLog> SelectByDateTime(DateTime beginTime, DateTime endTime)
         {
-            // Both bounds are exclusive, and the #...# date literals use the current culture's
-            // DateTime text.
-            String selectStr = "select * from UserLog where realtime > #" + beginTime + "# and realTime< #" + endTime + "#;";
-            return SelectUserLogCollection(selectStr);
+            // Both bounds are exclusive, and they go as date parameters, not as text in the
+            // machine's date format.
+            String selectStr = "select * from UserLog where realtime > ? and realTime< ?;";
+            return SelectUserLogCollection(selectStr, beginTime, endTime);
         }
         public bool DeleteByID(int id)
         {
@@ -69,8 +68,8 @@ namespace NtripCaster.DBEntry
         }
         public List<UserLog> SelectByUNameAndDTime(string userName, DateTime beginTime, DateTime endTime)
         {
-            String selectStr = "select * from UserLog where username='" + EscapeSql(userName) + "' and realtime > #" + beginTime + "# and realTime< #" + endTime + "#;";
-            return SelectUserLogCollection(selectStr);
+            String selectStr = "select * from UserLog where username='" + EscapeSql(userName) + "' and realtime > ? and realTime< ?;";
+            return SelectUserLogCollection(selectStr, beginTime, endTime);
         }
 
         private UserLog GetUserLogObject(OleDbDataReader reader)
@@ -89,13 +88,12 @@ namespace NtripCaster.DBEntry
         }
 
         /// <summary>
-        /// Any exception while reading returns the rows collected so far, so a failure looks like a
-        /// short or empty result rather than an error.
+        /// Any exception while reading is logged and returns the rows collected so far.
         /// </summary>
-        public List<UserLog> SelectUserLogCollection(String strSql)
+        public List<UserLog> SelectUserLogCollection(String strSql, params object[] values)
         {
             OleDbConnection conn = DBUtils.GetOleDbConnection();
-            OleDbDataReader reader = DBUtils.ExecuteQuery(conn, strSql);
+            OleDbDataReader reader = DBUtils.ExecuteQuery(conn, strSql, values);
             List<UserLog> userLogCol = new List<UserLog>();
             try
             {
@@ -109,7 +107,7 @@ namespace NtripCaster.DBEntry
             }
             catch (Exception ex)
             {
-
+                RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
                 return userLogCol;
             }
             finally

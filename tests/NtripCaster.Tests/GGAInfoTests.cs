@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using NtripCaster.BLL;
 using NtripCaster.DBEntitySQLite;
 using Xunit;
@@ -52,6 +54,22 @@ namespace NtripCaster.Tests
             Assert.Equal(3, last.Item1);
             Assert.Equal(5, last.Item2.Count);
             Assert.Equal("$GPGGA,ann20*4F", last.Item2[0].GGAData);
+        }
+
+        [Fact]
+        public void SearchByTimeUnderADayFirstCultureGivesTheStoredTimes()
+        {
+            TestDb.Create();
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fi-FI");
+            try
+            {
+                AddRows("ann", 2);
+                var found = Search(b => b.SelectPageCount(Begin, End), b => b.SelectByDateTimeOnPageIndex(Begin, End, 0));
+                Assert.Equal(1, found.Item1);
+                Assert.Equal(new[] { Begin.AddMinutes(1), Begin.AddMinutes(2) }, found.Item2.Select(g => g.ReceiveTime));
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]

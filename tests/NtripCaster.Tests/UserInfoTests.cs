@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using NtripCaster.BLL;
 using NtripCaster.DBEntitySQLite;
 using NtripCaster.Interface;
@@ -106,6 +108,16 @@ namespace NtripCaster.Tests
             Assert.Equal("pw", user.UserPassword);
             Assert.Equal(new DateTime(2030, 1, 2, 3, 4, 5), user.LimitTime);
             Assert.Null(UserInfo.SelectUserByName("nobody"));
+
+            // An account added under a day-first culture reads back with its expiry.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fi-FI");
+            try
+            {
+                AddUser("rover2");
+                Assert.Equal(new DateTime(2030, 1, 2, 3, 4, 5), UserInfo.SelectUserByName("rover2").LimitTime);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
     }
 }

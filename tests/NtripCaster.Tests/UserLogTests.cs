@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using NtripCaster.DBEntitySQLite;
 using NtripCaster.Interface;
@@ -65,6 +67,22 @@ namespace NtripCaster.Tests
             Ui.Call(form, "btnFormerPage_Click", null, EventArgs.Empty);
             Assert.Equal(10, Names().Count);
             Assert.False(Ui.Get<Button>(form, "btnFormerPage").Enabled);
+        }
+
+        [Fact]
+        public void Search_under_a_day_first_culture_gives_the_stored_times()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fi-FI");
+            try
+            {
+                DateTime t = new DateTime(2024, 1, 1, 11, 0, 0);
+                Assert.True(new UserLog("rover1", t, "Offline").InsertSingleInfo());
+                List<UserLog> found = new UserLog().SelectByUNameAndDTime("rover1", new DateTime(2024, 1, 1), new DateTime(2024, 1, 2));
+                Assert.Equal(13, found.Count);
+                Assert.Equal(t, found.Last().RealTime);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Theory]
