@@ -260,6 +260,8 @@ namespace NtripCaster
 			//加入数量变化处理 
 			tcpCommunication.RemoteNodeStateHandler -=
 				new TCPCommunication.RemoteNodeStateChanged(this.SetSingleDataCount);
+			tcpCommunication.RemoteNodeStateHandler -=
+				new TCPCommunication.RemoteNodeStateChanged(UpdateGGAView);
 
 			tcpCommunication.ClearDataHandler -=
 				new TCPCommunication.ClearViewData(ClearDataOnView);
@@ -333,7 +335,7 @@ namespace NtripCaster
 					user.ggaInfo,//GGA全串
 					getPosSate(user.posState),
 					"0",
-					user.recvDataCount.ToString(),"0",
+					"0",user.recvDataCount.ToString(),
 					"",
 					string.Format("{0} {1}",user.point.Address.ToString(),user.IPPosition),
 					user.ComProt
@@ -664,7 +666,7 @@ namespace NtripCaster
 			{
 				List<DelayOverData> list = new List<DelayOverData>();
 
-				foreach (ListViewItem lvItem in lvUserLogInfo.Items)
+				foreach (ListViewItem lvItem in new System.Collections.ArrayList(lvUserLogInfo.Items))
 				{
 					String dif = lvItem.SubItems[8].Text.Trim();
 					int baseFet = int.Parse(dif);
@@ -714,7 +716,7 @@ namespace NtripCaster
 
 				foreach (ListViewItem lvItem in listViewItemAry)
 				{
-					lvItem.SubItems[7].Text = "0";
+					lvItem.SubItems[8].Text = "0";
 				}//for
 
 			}//if lwUserLogInfo.InvokeRequired
@@ -765,7 +767,7 @@ namespace NtripCaster
 			}
 			else
 			{
-				foreach (TreeNode child in node.Nodes)
+				foreach (TreeNode child in new System.Collections.ArrayList(node.Nodes))
 				{
 					ClearNodesByName(strMountPoint, child);
 				}

@@ -64,7 +64,7 @@ namespace NtripCaster
             {
                 return null;
             }
-            string[] up = userpass.Trim().Split(new char[] {':'}, StringSplitOptions.RemoveEmptyEntries);
+            string[] up = userpass.Trim().Split(new char[] {':'}, 2, StringSplitOptions.RemoveEmptyEntries);
             if (up.Length < 2)
             {
                 return null;
@@ -95,7 +95,7 @@ namespace NtripCaster
             var strResponse="Server: NtripCaster/1.0\r\nWWW-Authenticate: Basic realm=\"\\" +
                             strMountPoint+"\"\r\n"+
                             "Content-Type: text/html\r\n" +
-                            "Connection: close\r\n" +
+                            "Connection: close\r\n\r\n" +
                             "<html><head><title>401 Unauthorized</title></head><body bgcolor=black text=white link=blue alink=red><h1><center>The server does not recognize your privileges to the requested entityy/stream</center></h1></body></html>\r\n\r\n";
             return strResponse;
         }

@@ -29,8 +29,8 @@ namespace NtripCaster
                     strResponse = "SOURCETABLE 200 OK\r\n" + "\r\n";
                     break;
                 case NtripErrorCode.Unauthorized:
-                    strResponse = "HTTP/1.0 401 Unauthorized\r\n" +
-                        "\r\n";
+                    // The header lines and body of GetSecdResponseAsUnauth follow.
+                    strResponse = "HTTP/1.0 401 Unauthorized\r\n";
                     break;
                 default:
                     break;

@@ -13,12 +13,12 @@ namespace NtripCaster
         public override string GetResponseValid()
         {
             string strResponse = "";
-            DateTime datetime=DateTime.Now;
-            string format = "ddd,dd MMM yyy HH:mm:ss";
+            DateTime datetime=DateTime.UtcNow;
+            string format = "r";
             strResponse = "HTTP/1.1 200 OK\r\nNtrip-Version: Ntrip/2.0\r\n"
                 +"Server: NTRIP ExampleCaster/2.0\r\n"
-                +"Date:"+datetime.ToString(format,DateTimeFormatInfo.InvariantInfo)+" GMT \r\n"
-                +" Connection: close\r\n"
+                +"Date: "+datetime.ToString(format,DateTimeFormatInfo.InvariantInfo)+"\r\n"
+                +"Connection: close\r\n"
                 + "Content-Type: gnss/data\r\n\r\n";
             return strResponse;
         }
@@ -42,15 +42,15 @@ namespace NtripCaster
                 errorCode = 503;
                 explain = "Service Unavailable";
             }
-            DateTime datetime = DateTime.Now;
-            string format = "ddd,dd MMM yyy HH:mm:ss";
+            DateTime datetime = DateTime.UtcNow;
+            string format = "r";
             string strResponse = string.Format("HTTP/1.1 {0} {1}\r\n"
                                                + "Ntrip-Version: Ntrip/2.0\r\n"
                                                + "Server: NTRIP ExampleCaster/2.0\r\n"
-                                               + " Date:{2} GMT\r\n"
-                                               + " Content-Type: text/html\r\n"
-                                               + " Connection: close\r\n"
-                                               + " \r\n", errorCode, explain,
+                                               + "Date: {2}\r\n"
+                                               + "Content-Type: text/html\r\n"
+                                               + "Connection: close\r\n"
+                                               + "\r\n", errorCode, explain,
                                                 datetime.ToString(format, DateTimeFormatInfo.InvariantInfo));
             return strResponse;
         }
@@ -65,15 +65,15 @@ namespace NtripCaster
             {
                 strSrcTbl += streamitem + item + ";" + item + ";" + fixedstreamstuff + "\r\n";
             }
-            int i = System.Text.Encoding.Default.GetByteCount(strSrcTbl);
+            int i = System.Text.Encoding.Default.GetByteCount(strSrcTbl + "ENDSOURCETABLE\r\n");
 
-            DateTime datetime = DateTime.Now;
-            string format = "ddd,dd MMM yyy HH:mm:ss";
+            DateTime datetime = DateTime.UtcNow;
+            string format = "r";
             string head = "HTTP/1.1 200 OK\r\n" +
                 "Ntrip-Version: Ntrip/2.0\r\n" +
                 "Server: NTRIP ExampleCaster/2.0\r\n" +
-                "Date:"+datetime.ToString(format,DateTimeFormatInfo.InvariantInfo)+" GMT\r\n" +
-                " Connection: close\r\n" + "Content-Type: gnss/sourcetable\r\n"
+                "Date: "+datetime.ToString(format,DateTimeFormatInfo.InvariantInfo)+"\r\n" +
+                "Connection: close\r\n" + "Content-Type: gnss/sourcetable\r\n"
                 + "Content-Length:" + i + " \r\n\r\n";
             strSrcTbl = head + strSrcTbl +"ENDSOURCETABLE\r\n";
             return strSrcTbl;

@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using NtripCaster.DBEntitySQLite;
+using NtripCaster.ServiceMain;
 using System.Windows.Forms;
 using Xunit;
 
@@ -75,6 +77,90 @@ namespace NtripCaster.Tests
             Assert.False(visible);
             Assert.False(inTaskbar);
             Assert.Equal(1, starts);
+        }
+
+        private static ListViewItemInfo Rover(string name)
+        {
+            return new ListViewItemInfo { userName = name, flagType = RemoteNodeType.client, owerServer = "M", point = new IPEndPoint(IPAddress.Loopback, 1) };
+        }
+
+        private static TreeNodeTypeInfo Node(string name, RemoteNodeType type)
+        {
+            return new TreeNodeTypeInfo { userName = name, flagType = type, mountPoint = "M" };
+        }
+
+        [Fact]
+        public void RestartedServiceCountsEachGGAOnce()
+        {
+            TestDb.Create();
+            Setting setting = (Setting)typeof(NtripCasterMain).GetField("setting", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            int[] saved = { setting.Port, setting.UPort };
+            TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
+            tcp.Start();
+            using (UdpClient udp = new UdpClient(0))
+            {
+                setting.Port = ((IPEndPoint)tcp.LocalEndpoint).Port;
+                setting.UPort = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
+            }
+            tcp.Stop();
+            NtripCasterMain main = new NtripCasterMain(new string[0]);
+            try
+            {
+                main.Show();
+                foreach (string button in new[] { "tsBeginService_Click", "tsStopService_Click", "tsBeginService_Click" })
+                    Assert.Empty(Ui.CloseBoxes(() => Ui.Call(main, button, null, EventArgs.Empty)));
+                Delegate report = Field<Delegate>(main.tcpCommunication, "RemoteNodeStateHandler");
+                report.DynamicInvoke(Rover("r1"));
+                report.DynamicInvoke(new GGAChangeUpdateView { username = "r1", dataCount = 70, ggaData = "$GPGGA", posState = PosState.Fixed });
+                Assert.Equal("70", Field<ListView>(main, "lvUserLogInfo").Items["r1"].SubItems[10].Text);
+            }
+            finally
+            {
+                if (NtripCasterMain.bIsServicing)
+                    Ui.CloseBoxes(() => Ui.Call(main, "tsStopService_Click", null, EventArgs.Empty));
+                setting.Port = saved[0];
+                setting.UPort = saved[1];
+                main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void DelayResetKeepsStateAndTimeoutClearsEveryNodeOfThatName()
+        {
+            TestDb.Create();
+            NtripCasterMain main = new NtripCasterMain(new string[0]);
+            NtripCasterMain.bIsServicing = true;
+            try
+            {
+                main.Show();
+                main.UserLogAddItem(Rover("r1"));
+                foreach (TreeNodeTypeInfo node in new[] { Node("M", RemoteNodeType.Serv), Node("r1", RemoteNodeType.client), Node("r1", RemoteNodeType.client), Node("r2", RemoteNodeType.client) })
+                    main.TreeViewAddNode(node);
+                ListViewItem row = Field<ListView>(main, "lvUserLogInfo").Items["r1"];
+                string state = row.SubItems[7].Text;
+                row.SubItems[8].Text = "6";
+                main.DifDelaySet2o("r1");
+                Assert.Equal(new[] { state, "0" }, new[] { row.SubItems[7].Text, row.SubItems[8].Text });
+
+                main.ClearDataOnView("r1");
+                TreeView tree = Field<TreeView>(main, "tvStationType");
+                Assert.Equal(new[] { "r2" }, tree.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "r2" }, tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+                // Two rows past the timeout: each tick clears both.
+                main.UserLogAddItem(Rover("r1"));
+                main.UserLogAddItem(Rover("r2"));
+                ListView list = Field<ListView>(main, "lvUserLogInfo");
+                foreach (ListViewItem item in list.Items)
+                    item.SubItems[8].Text = "1000";
+                main.DifDelayCallBack(null);
+                Assert.Empty(list.Items);
+            }
+            finally
+            {
+                NtripCasterMain.bIsServicing = false;
+                main.Dispose();
+            }
         }
 
         [Fact]

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using NtripCaster.DBEntitySQLite;
@@ -109,6 +111,20 @@ namespace NtripCaster.Tests
             return r;
         }
 
+        /// <summary>
+        /// The body of an NTRIP 2.0 reply, once its header is checked: it ends in a blank line, no line
+        /// starts with white space, and Date is in the RFC 1123 form.
+        /// </summary>
+        private static string Body(string reply)
+        {
+            int end = reply.IndexOf("\r\n\r\n");
+            Assert.True(end > 0, reply);
+            string[] head = reply.Substring(0, end).Split(new[] { "\r\n" }, StringSplitOptions.None);
+            Assert.All(head, l => Assert.False(char.IsWhiteSpace(l[0]), l));
+            DateTime.ParseExact(head.Single(l => l.StartsWith("Date:")).Substring(5).Trim(), "r", CultureInfo.InvariantCulture);
+            return reply.Substring(end + 4);
+        }
+
         private static string Text(string key)
         {
             return new XMLCulture().getSingleNodeValue("/Document/Service/" + key);
@@ -120,7 +136,9 @@ namespace NtripCaster.Tests
             TcpClient b = Base();
             TcpClient r1 = RoverV1();
             TcpClient r2 = Connect("GET /M HTTP/1.1\r\nNtrip-Version: Ntrip/2.0\r\n" + Basic("u2:p") + "\r\n");
-            Assert.StartsWith("HTTP/1.1 200 OK", Read(r2));
+            string ok = Read(r2);
+            Assert.StartsWith("HTTP/1.1 200 OK", ok);
+            Assert.Equal("", Body(ok));
 
             Write(b, "RTCM");
             Assert.Equal("RTCM", Read(r1));
@@ -150,6 +168,11 @@ namespace NtripCaster.Tests
             string table = ReadToEnd(Connect("GET / HTTP/1.0\r\n\r\n"));
             Assert.StartsWith("SOURCETABLE 200 OK", table);
             Assert.Contains("STR;M;M;", table);
+
+            string table2 = ReadToEnd(Connect("GET / HTTP/1.1\r\nNtrip-Version: Ntrip/2.0\r\n\r\n"));
+            string body = Body(table2);
+            Assert.EndsWith("ENDSOURCETABLE\r\n", body);
+            Assert.Equal(body.Length.ToString(), Regex.Match(table2, "Content-Length:(.*)\r\n").Groups[1].Value.Trim());
         }
 
         [Fact]
@@ -208,7 +231,9 @@ namespace NtripCaster.Tests
             Assert.Contains("WWW-Authenticate: Basic", v1Bad);
             Assert.StartsWith("HTTP/1.1 401 Unauthorized", ReadToEnd(Connect("GET /M HTTP/1.1\r\nNtrip-Version: Ntrip/2.0\r\n" + Basic("old:p") + "\r\n")));
             Assert.Equal("SOURCETABLE 200 OK\r\n\r\n", ReadToEnd(Connect("GET /X HTTP/1.0\r\n" + Basic("u1:p1") + "\r\n")));
-            Assert.StartsWith("HTTP/1.1 404 Not Found", ReadToEnd(Connect("GET /X HTTP/1.1\r\nNtrip-Version: Ntrip/2.0\r\n" + Basic("u1:p1") + "\r\n")));
+            string v2NotFound = ReadToEnd(Connect("GET /X HTTP/1.1\r\nNtrip-Version: Ntrip/2.0\r\n" + Basic("u1:p1") + "\r\n"));
+            Assert.StartsWith("HTTP/1.1 404 Not Found", v2NotFound);
+            Assert.Equal("", Body(v2NotFound));
             Assert.Equal("ICY 200 OK\r\n\r\n", Read(Connect("GET /M HTTP/1.0\r\n" + Basic("u1:p1") + "\r\n")));
             string[] logs = Events<LogDesc>().Skip(1).Select(d => d.userName + " " + d.desc).ToArray();
             Assert.Equal(new[] { "u1 " + Text("Unauthorized"), "old " + Text("Expired"), "u1 " + Text("NotFound"), "u1 " + Text("NotFound"), "u1 " + Text("Online") }, logs);
