@@ -17,6 +17,25 @@ namespace NtripCaster.Tests
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
 
+        /// <summary>
+        /// Points the main window's shared Setting at free loopback ports; saved holds its
+        /// bAutoStart, Port and UPort from before.
+        /// </summary>
+        private static Setting UseFreePorts(out int[] saved)
+        {
+            Setting setting = (Setting)typeof(NtripCasterMain).GetField("setting", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            saved = new[] { setting.bAutoStart, setting.Port, setting.UPort };
+            TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
+            tcp.Start();
+            using (UdpClient udp = new UdpClient(0))
+            {
+                setting.Port = ((IPEndPoint)tcp.LocalEndpoint).Port;
+                setting.UPort = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
+            }
+            tcp.Stop();
+            return setting;
+        }
+
         [Fact]
         public void MainWindowOpensWithStationTreeAndImages()
         {
@@ -36,16 +55,8 @@ namespace NtripCaster.Tests
         public void AnyArgumentStartsHiddenAndAutoStartsOnce()
         {
             TestDb.Create();
-            Setting setting = (Setting)typeof(NtripCasterMain).GetField("setting", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            int[] saved = { setting.bAutoStart, setting.Port, setting.UPort };
-            TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
-            tcp.Start();
-            using (UdpClient udp = new UdpClient(0))
-            {
-                setting.Port = ((IPEndPoint)tcp.LocalEndpoint).Port;
-                setting.UPort = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
-            }
-            tcp.Stop();
+            int[] saved;
+            Setting setting = UseFreePorts(out saved);
             setting.bAutoStart = 1;
             bool visible = true, inTaskbar = true;
             int starts = 0;
@@ -93,16 +104,8 @@ namespace NtripCaster.Tests
         public void RestartedServiceCountsEachGGAOnce()
         {
             TestDb.Create();
-            Setting setting = (Setting)typeof(NtripCasterMain).GetField("setting", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            int[] saved = { setting.Port, setting.UPort };
-            TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
-            tcp.Start();
-            using (UdpClient udp = new UdpClient(0))
-            {
-                setting.Port = ((IPEndPoint)tcp.LocalEndpoint).Port;
-                setting.UPort = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
-            }
-            tcp.Stop();
+            int[] saved;
+            Setting setting = UseFreePorts(out saved);
             NtripCasterMain main = new NtripCasterMain(new string[0]);
             try
             {
@@ -118,8 +121,8 @@ namespace NtripCaster.Tests
             {
                 if (NtripCasterMain.bIsServicing)
                     Ui.CloseBoxes(() => Ui.Call(main, "tsStopService_Click", null, EventArgs.Empty));
-                setting.Port = saved[0];
-                setting.UPort = saved[1];
+                setting.Port = saved[1];
+                setting.UPort = saved[2];
                 main.Dispose();
             }
         }
