@@ -288,14 +288,12 @@ namespace NtripCaster
 			}
 			else
 			{
-				ListViewItemInfo user;
-
-				user = o as ListViewItemInfo;
+				ListViewItemInfo user = o as ListViewItemInfo;
 
 				lvUserLogInfo.Items.RemoveByKey(user.userName);
 
-				// A flagType of 0 marks a base station. Every other value is shown as a receiver.
-				if ((int)user.flagType == 0)
+				// A flagType of Serv marks a base station. Every other value is shown as a receiver.
+				if (user.flagType == RemoteNodeType.Serv)
 				{
 					System.Windows.Forms.ListViewItem lvItemServ =
 						new System.Windows.Forms.ListViewItem
@@ -438,7 +436,7 @@ namespace NtripCaster
 					}
 				}//--end if  user instanceof ClientInfo
 
-				else if ((int)user.flagType == 0)
+				else if (user.flagType == RemoteNodeType.Serv)
 				{
 					node.ImageIndex = 1;
 					node.SelectedImageIndex = 1;
@@ -535,25 +533,21 @@ namespace NtripCaster
 		/// <param name="ggaState"></param>
 		public void SetNoPosState(GGAStateChange ggaState)
 		{
-			MethodInvoker methodInvoker = null;
 			if (this.InvokeRequired)
 			{
-				if (methodInvoker == null)
-				{
-					methodInvoker = delegate()
-											{
-												int listIndex;
-												//不存在对于的条目
-												if ((listIndex = lvUserLogInfo.Items.IndexOfKey(ggaState.username))
-													== -1)
-													return;
+				MethodInvoker methodInvoker = delegate()
+										{
+											int listIndex;
+											//不存在对于的条目
+											if ((listIndex = lvUserLogInfo.Items.IndexOfKey(ggaState.username))
+												== -1)
+												return;
 
-												ListViewItem lvItem = lvUserLogInfo.Items[listIndex];
-												//接受数据增加
-												lvItem.SubItems[7].Text = xmlCulture.getSingleNodeValue("/Document/Main/PosState/NoPosition");
-												lvItem.SubItems[6].Text = "";
-											};
-				}
+											ListViewItem lvItem = lvUserLogInfo.Items[listIndex];
+											//接受数据增加
+											lvItem.SubItems[7].Text = xmlCulture.getSingleNodeValue("/Document/Main/PosState/NoPosition");
+											lvItem.SubItems[6].Text = "";
+										};
 				this.Invoke(methodInvoker);
 			}
 		}
@@ -565,8 +559,8 @@ namespace NtripCaster
 		/// <returns>增加以后的数据字符串</returns>
 		public string updateSendOrRecvDataCount(string strDataCount, int nNewDataCount)
 		{
-			int data, k,m,g;
-			data = 0; k = 0; m = 0; g = 0;
+			int data, kilo, mega, giga;
+			data = 0; kilo = 0; mega = 0; giga = 0;
 
 			int pos = strDataCount.IndexOf("(K)");
 			int pos0 = 0;
@@ -583,26 +577,26 @@ namespace NtripCaster
 				{
                     // Each middle tier lies between the next mark to the left and the one already
                     // found, so pos0 walks leftward.
-                    m = int.Parse(strDataCount.Substring(pos+3,pos0-pos-3));
+                    kilo = int.Parse(strDataCount.Substring(pos+3,pos0-pos-3));
 					pos0 = pos;
 
 					//存在(g)数据
 					pos = strDataCount.IndexOf("(G)");
 					if (pos != -1)
 					{
-                        g = int.Parse(strDataCount.Substring(pos + 3, pos0 - pos - 3));
+                        mega = int.Parse(strDataCount.Substring(pos + 3, pos0 - pos - 3));
 						pos0 = pos;
-						k = int.Parse(strDataCount.Substring(0, pos0));
+						giga = int.Parse(strDataCount.Substring(0, pos0));
 					}
 					else
 					{
-						g = int.Parse(strDataCount.Substring(0, pos0));
+						mega = int.Parse(strDataCount.Substring(0, pos0));
 						pos0 = 0;
 					}
 				}
 				else
 				{
-					m = int.Parse(strDataCount.Substring(0, pos0));
+					kilo = int.Parse(strDataCount.Substring(0, pos0));
 					pos0 = 0;
 				}
 			}
@@ -617,28 +611,28 @@ namespace NtripCaster
 			// top one ends in the range 0 to 1023.
 			if (data >= 1024)
 			{
-				m += data / 1024;
+				kilo += data / 1024;
 				data %= 1024;
-				if (m >= 1024)
+				if (kilo >= 1024)
 				{
-					g += m / 1024;
-					m %= 1024;
-					if (g >= 1024)
+					mega += kilo / 1024;
+					kilo %= 1024;
+					if (mega >= 1024)
 					{
-						k += g / 1024;
-						g %= 1024;
+						giga += mega / 1024;
+						mega %= 1024;
 					}
 				}
 			}
 
 			// The highest non-zero tier chooses the format, so leading zero tiers are never
 			// written.
-			if (k != 0)
-				return string.Format("{0}(G){1}(M){2}(K){3}", k, g, m, data);
-			else if (g != 0)
-				return string.Format("{0}(M){1}(K){2}", g, m, data);
-			else if (m != 0)
-				return string.Format("{0}(K){1}", m, data);
+			if (giga != 0)
+				return string.Format("{0}(G){1}(M){2}(K){3}", giga, mega, kilo, data);
+			else if (mega != 0)
+				return string.Format("{0}(M){1}(K){2}", mega, kilo, data);
+			else if (kilo != 0)
+				return string.Format("{0}(K){1}", kilo, data);
 			else
 				return string.Format("{0}", data);
 		}
@@ -669,13 +663,13 @@ namespace NtripCaster
 				foreach (ListViewItem lvItem in new System.Collections.ArrayList(lvUserLogInfo.Items))
 				{
 					String dif = lvItem.SubItems[8].Text.Trim();
-					int baseFet = int.Parse(dif);
+					int nDelay = int.Parse(dif);
 					//更新基站的活动时间
-					baseFet += 2;
-					lvItem.SubItems[8].Text = baseFet.ToString();
+					nDelay += 2;
+					lvItem.SubItems[8].Text = nDelay.ToString();
 
 					//超过超时时间，则清除此站点
-					if (baseFet > setting.BaseTimeOut)
+					if (nDelay > setting.BaseTimeOut)
 					{
 						// Blue is the colour that UserLogAddItem gives to base-station rows, so
 						// colour is the only thing that tells the two kinds apart here. Base
