@@ -90,20 +90,20 @@ namespace NtripCaster.DBEntitySQLite
         /// <summary>
         /// 获得DataReader中的你所读一行数据转换成GGAInfo对象
         /// </summary>
-        private GGAInfo GetUserLogObject(SQLiteDataReader reader)
+        private GGAInfo GetGGAInfoObject(SQLiteDataReader reader)
         {
-            GGAInfo user = new GGAInfo();
+            GGAInfo ggaInfo = new GGAInfo();
             // The id column is read back as text and parsed, so it must hold a value that fits in
             // an Int32.
-            user.ID = Int32.Parse(reader["id"].ToString());
-            user.UserName = reader["userName"].ToString();
+            ggaInfo.ID = Int32.Parse(reader["id"].ToString());
+            ggaInfo.UserName = reader["userName"].ToString();
             // The direct cast needs the provider to return receiveTime as a DateTime. A value
             // stored in a form it cannot read that way throws here, and the caller receives a
             // partial list.
-            user.ReceiveTime = (DateTime)reader["receiveTime"];
-            user.GGAData = reader["GGAData"].ToString();
+            ggaInfo.ReceiveTime = (DateTime)reader["receiveTime"];
+            ggaInfo.GGAData = reader["GGAData"].ToString();
 
-            return user;
+            return ggaInfo;
         }
 
         /// <summary>
@@ -118,8 +118,8 @@ namespace NtripCaster.DBEntitySQLite
             {
                 while (reader.Read())
                 {
-                    GGAInfo user = GetUserLogObject(reader);
-                    GGAInfoList.Add(user);
+                    GGAInfo ggaInfo = GetGGAInfoObject(reader);
+                    GGAInfoList.Add(ggaInfo);
                 }
                 return GGAInfoList;
             }

@@ -88,12 +88,12 @@ namespace NtripCaster.DBEntitySQLite
         {
             string strSQLCmd = "select * from Setting ;";
             SQLiteConnection sqlliteConnection = DBUtils.GetSQLiteConnection();
-            SQLiteCommand sqlliteCommandx = new SQLiteCommand(strSQLCmd,sqlliteConnection);
+            SQLiteCommand sqlliteCommand = new SQLiteCommand(strSQLCmd,sqlliteConnection);
             SQLiteDataReader sqlliteReader = null;
             try
             {
                 sqlliteConnection.Open();
-                sqlliteReader = sqlliteCommandx.ExecuteReader();
+                sqlliteReader = sqlliteCommand.ExecuteReader();
                 if (!sqlliteReader.Read())
                 {
                     sqlliteReader.Close();
@@ -144,7 +144,7 @@ namespace NtripCaster.DBEntitySQLite
         public bool DeleteSetting(int id)
         {
             string strCmd = "delete from setting;";
-            return DBUtils.ExecuteNoneQuery(strCmd) ? true : false;
+            return DBUtils.ExecuteNoneQuery(strCmd);
         }
 
         public bool UpdateSetting()

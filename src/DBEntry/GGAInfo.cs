@@ -53,11 +53,11 @@ namespace NtripCaster.DBEntry
          }
 
          /// <summary>
-         /// 把下一个UserLog的内存工作由辅助这来完成
+         /// 把下一个GGAInfo的内存工作由辅助这来完成
          /// </summary>
          /// <param name="reader"></param>
          /// <returns></returns>
-         private GGAInfo GetUserLogObject(OleDbDataReader reader)
+         private GGAInfo GetGGAInfoObject(OleDbDataReader reader)
          {
              
              GGAInfo GGAInfoObj = new GGAInfo()
@@ -82,21 +82,21 @@ namespace NtripCaster.DBEntry
          {
              OleDbConnection conn = DBUtils.GetOleDbConnection();
              OleDbDataReader reader = DBUtils.ExecuteQuery(conn, strSql, values);
-             List<GGAInfo> userLogCollection = new List<GGAInfo>();
+             List<GGAInfo> ggaInfoCollection = new List<GGAInfo>();
              try
              {
                  while (reader.Read())
                  {
-                     GGAInfo userLog = this.GetUserLogObject(reader);
-                     userLogCollection.Add(userLog);
+                     GGAInfo ggaInfo = this.GetGGAInfoObject(reader);
+                     ggaInfoCollection.Add(ggaInfo);
 
                  }
-                 return userLogCollection;
+                 return ggaInfoCollection;
              }
              catch (Exception ex)
              {
                  RecvToFile.writeLogFile(ex.Message + ":" + ex.GetType().ToString() + "\n" + ex.StackTrace);
-                 return userLogCollection;
+                 return ggaInfoCollection;
              }
              finally
              {

@@ -126,19 +126,19 @@ namespace NtripCaster.DBEntry
         {
             string strCmd = "insert into UserInfo (username,userpassword,company,contact,telephone,limittime)" +
                             "values(?,?,?,?,?,?);";
-            return (ExecuteUserCommand(strCmd, user) ? true : false);
+            return ExecuteUserCommand(strCmd, user);
         }
 
         public bool UpdateUserInfo(UserInfo user)
         {
             string strCmd = "update UserInfo set username=?,userpassword=?,Company=?,contact=?,telephone=?,limittime=? where id=" + user.ID + ";";
-            return (ExecuteUserCommand(strCmd, user) ? true : false);
+            return ExecuteUserCommand(strCmd, user);
         }
 
         public bool DeleteUserInfo(int id)
         {
             string strCmd = "delete from UserInfo where id=" + id + ";";
-            return (DBUtils.ExecuteNoneQuery(strCmd) ? true : false);
+            return DBUtils.ExecuteNoneQuery(strCmd);
         }
 
         private static bool ExecuteUserCommand(string strCmd, UserInfo user)
