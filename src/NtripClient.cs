@@ -110,8 +110,8 @@ namespace NtripCaster
             {
                 strSrcTbl += streamitem + item + ";" + item + ";" + fixedstreamstuff + "\r\n";
             }
-            int i = System.Text.Encoding.Default.GetByteCount(strSrcTbl);
-            string head = "SOURCETABLE 200 OK\r\nServer: GeoCaster 0.1.5/1.0\r\nContent-Type: text/plain\r\nContent-Length: " + i + "\r\n\r\n";
+            int nContentLength = System.Text.Encoding.Default.GetByteCount(strSrcTbl);
+            string head = "SOURCETABLE 200 OK\r\nServer: GeoCaster 0.1.5/1.0\r\nContent-Type: text/plain\r\nContent-Length: " + nContentLength + "\r\n\r\n";
             strSrcTbl = head + strSrcTbl + "ENDSOURCETABLE\r\n";
             return strSrcTbl;
         }

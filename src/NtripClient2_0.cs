@@ -29,17 +29,17 @@ namespace NtripCaster
             string explain = string.Empty;
             if (eCode == NtripErrorCode.NotFound)
             {
-                errorCode = 404;
+                errorCode = (int)NtripErrorCode.NotFound;
                 explain = "Not Found";
             }
             else if (eCode == NtripErrorCode.Unauthorized)
             {
-                errorCode = 401;
+                errorCode = (int)NtripErrorCode.Unauthorized;
                 explain = "Unauthorized";
             }
             else
             {
-                errorCode = 503;
+                errorCode = (int)NtripErrorCode.ServiceUnavailable;
                 explain = "Service Unavailable";
             }
             DateTime datetime = DateTime.UtcNow;
@@ -65,7 +65,7 @@ namespace NtripCaster
             {
                 strSrcTbl += streamitem + item + ";" + item + ";" + fixedstreamstuff + "\r\n";
             }
-            int i = System.Text.Encoding.Default.GetByteCount(strSrcTbl + "ENDSOURCETABLE\r\n");
+            int nContentLength = System.Text.Encoding.Default.GetByteCount(strSrcTbl + "ENDSOURCETABLE\r\n");
 
             DateTime datetime = DateTime.UtcNow;
             string format = "r";
@@ -74,7 +74,7 @@ namespace NtripCaster
                 "Server: NTRIP ExampleCaster/2.0\r\n" +
                 "Date: "+datetime.ToString(format,DateTimeFormatInfo.InvariantInfo)+"\r\n" +
                 "Connection: close\r\n" + "Content-Type: gnss/sourcetable\r\n"
-                + "Content-Length:" + i + " \r\n\r\n";
+                + "Content-Length:" + nContentLength + " \r\n\r\n";
             strSrcTbl = head + strSrcTbl +"ENDSOURCETABLE\r\n";
             return strSrcTbl;
         }
