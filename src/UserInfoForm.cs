@@ -224,16 +224,16 @@ namespace NtripCaster
         private void btnEditUserInfo_Click(object sender, EventArgs e)
         {
             // Counts checked rows, not selected ones; editing needs exactly one checked box.
-            int num = 0;
+            int nCheckedCount = 0;
             UserInfo user = null;
             foreach (ListViewItem item in lvUserInfoDetails.Items)
             {
                 if (item.Checked)
                 {
-                    num++;
+                    nCheckedCount++;
                     // A second checked row stops at once with a message and no edit form is
                     // opened.
-                    if (num > 1)
+                    if (nCheckedCount > 1)
                     {
                         MessageBox.Show(xmlCulture.getSingleNodeValue("/Document/UserInfo/OneUser"));
                         return;
@@ -245,7 +245,7 @@ namespace NtripCaster
                 }
             }
 
-            if (num == 0)
+            if (nCheckedCount == 0)
             {
                 MessageBox.Show(xmlCulture.getSingleNodeValue("/Document/UserInfo/SelectUsers"));
                 return;

@@ -176,7 +176,7 @@ namespace NtripCaster.BLL
                 GGAInfo _gga = new GGAInfo();
                 List<GGAInfo> result = null;
                 // For example, 12001 rows give ceil(12001/5000) = 3 fetch pages.
-                int pagesCount = (int)Math.Ceiling((float)totalCount / (float)nPageExportCount);
+                int pagesCount = (int)Math.Ceiling((float)totalCount / nPageExportCount);
                 for(int i = 0; i < pagesCount; i++)
                 {
                     // Running row count across pages, so progress reaches totalCount at the end;
@@ -252,7 +252,7 @@ namespace NtripCaster.BLL
 
                 GGAInfo _gga = new GGAInfo();
                 List<GGAInfo> result = null;
-                int allPageCount = (int)Math.Ceiling((float)totalCount / (float)nPageExportCount);
+                int allPageCount = (int)Math.Ceiling((float)totalCount / nPageExportCount);
 
                 for (int pageIndex = 0; pageIndex < allPageCount; pageIndex++)
                 {
