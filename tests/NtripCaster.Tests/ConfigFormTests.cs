@@ -51,14 +51,24 @@ namespace NtripCaster.Tests
         }
     }
 
-    public class ConfigFormTests
+    public class ConfigFormTests : IDisposable
     {
         private const string RunKey = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run";
+
+        private static readonly FieldInfo SharedSetting = typeof(Setting).GetField("set", BindingFlags.Static | BindingFlags.NonPublic);
+
+        // The Setting these tests change is given back, so later tests see the one they had.
+        private readonly object saved = SharedSetting.GetValue(null);
+
+        public void Dispose()
+        {
+            SharedSetting.SetValue(null, saved);
+        }
 
         private static ConfigForm Open()
         {
             // Setting is read once per process; forget the one read from an earlier database.
-            typeof(Setting).GetField("set", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            SharedSetting.SetValue(null, null);
             return new ConfigForm();
         }
 
@@ -81,7 +91,7 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
-        public void Ok_stores_the_changed_fields_which_the_service_then_uses()
+        public void OkStoresTheChangedFieldsWhichTheServiceThenUses()
         {
             TestDb.Create();
             ConfigForm form = Open();
@@ -101,7 +111,7 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
-        public void Ok_refuses_bad_entries_with_their_message_and_stores_nothing()
+        public void OkRefusesBadEntriesWithTheirMessageAndStoresNothing()
         {
             TestDb.Create();
             ConfigForm form = Open();
@@ -132,7 +142,7 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
-        public void Start_with_system_sets_and_removes_the_run_entry()
+        public void StartWithSystemSetsAndRemovesTheRunEntry()
         {
             TestDb.Create();
             ConfigForm form = Open();

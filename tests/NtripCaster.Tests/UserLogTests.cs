@@ -53,7 +53,7 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
-        public void Search_by_time_pages_through_the_events_in_range()
+        public void SearchByTimePagesThroughTheEventsInRange()
         {
             Search("", false);
             Assert.Equal(10, Names().Count);
@@ -75,7 +75,7 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
-        public void Search_under_a_day_first_culture_gives_the_stored_times()
+        public void SearchUnderADayFirstCultureGivesTheStoredTimes()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("fi-FI");
@@ -93,7 +93,7 @@ namespace NtripCaster.Tests
         [Theory]
         [InlineData(false, 2, "rover1")]
         [InlineData(true, 5, "rover1,rover12")]
-        public void Search_by_name_or_prefix_finds_that_users_events(bool prefix, int onPage2, string names)
+        public void SearchByNameOrPrefixFindsThatUsersEvents(bool prefix, int onPage2, string names)
         {
             Search("rover1", prefix);
             Ui.Call(form, "btnNextPage_Click", null, EventArgs.Empty);
@@ -109,7 +109,7 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
-        public void Go_opens_a_page_and_refuses_bad_page_numbers()
+        public void GoOpensAPageAndRefusesBadPageNumbers()
         {
             XMLCulture xml = new XMLCulture();
             Search("", false);
@@ -129,7 +129,7 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
-        public void Main_window_writes_each_event_once_and_trims_only_written_rows()
+        public void MainWindowWritesEachEventOnceAndTrimsOnlyWrittenRows()
         {
             NtripCasterMain main = new NtripCasterMain(new string[0]);
             NtripCasterMain.bIsServicing = true;
@@ -156,7 +156,7 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
-        public void Failed_event_insert_is_logged_and_still_completes()
+        public void FailedEventInsertIsLoggedAndStillCompletes()
         {
             string log = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NtripCaster.log");
             long logLength = System.IO.File.Exists(log) ? new System.IO.FileInfo(log).Length : 0;
