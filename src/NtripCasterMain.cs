@@ -977,6 +977,9 @@ namespace NtripCaster
 			{
 				//执行关闭
 				this.tsStopService_Click(sender, e);
+				//等待最后的日志和GGA写入数据库后再退出
+				while (!bIsLastInsertULogComp || !bIsLastGGAInsertComp)
+					Thread.Sleep(10);
 			}
 		}
 

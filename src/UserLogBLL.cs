@@ -96,8 +96,8 @@ namespace NtripCaster
         /// <param name="list">日志队列（多条）</param>
         public void InsertMutiOnBackGround(List<IDBGetWriteStr> list)
         {
-            // A background thread does not keep the process alive, so inserts still running at
-            // exit are dropped.
+            // A background thread does not keep the process alive; closing the main window waits
+            // for the insert started by stopping the service.
             Thread thread = new Thread(new ParameterizedThreadStart(InsertMuti));
             thread.IsBackground = true;
             thread.Start(list);

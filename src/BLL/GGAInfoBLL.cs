@@ -361,8 +361,8 @@ namespace NtripCaster.BLL
         public void InsertMutiOnBackGround(List<IDBGetWriteStr> list)
         {
             Thread newInsert = new Thread(InsertMuti);//注册线程
-            // A background thread does not keep the process alive on exit, so an unfinished insert
-            // can be dropped.
+            // A background thread does not keep the process alive; closing the main window waits
+            // for the insert started by stopping the service.
             newInsert.IsBackground = true;
             newInsert.Start(list);
         }

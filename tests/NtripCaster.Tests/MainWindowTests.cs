@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using NtripCaster.DBEntitySQLite;
+using NtripCaster.Interface;
 using NtripCaster.ServiceMain;
 using System.Windows.Forms;
 using Xunit;
@@ -121,6 +123,35 @@ namespace NtripCaster.Tests
             {
                 if (NtripCasterMain.bIsServicing)
                     Ui.CloseBoxes(() => Ui.Call(main, "tsStopService_Click", null, EventArgs.Empty));
+                setting.Port = saved[1];
+                setting.UPort = saved[2];
+                main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ClosingWhileServingWaitsForTheLastEventAndGGAWrites()
+        {
+            TestDb.Create();
+            int[] saved;
+            Setting setting = UseFreePorts(out saved);
+            NtripCasterMain main = new NtripCasterMain(new string[0]);
+            try
+            {
+                main.Show();
+                Assert.Empty(Ui.CloseBoxes(() => Ui.Call(main, "tsBeginService_Click", null, EventArgs.Empty)));
+                main.ProDetailsAddItem(new LogDesc("closer", "login"));
+                Field<List<IDBGetWriteStr>>(main.tcpCommunication, "ggaList").Add(new GGAInfo("closer", DateTime.Now, "$GPGGA"));
+                // A slow database: the gate is held a moment, so the last writes end well after
+                // the stop has started them.
+                NtripCasterMain.autoEventSQlite.WaitOne();
+                new System.Threading.Thread(() => { System.Threading.Thread.Sleep(300); NtripCasterMain.autoEventSQlite.Set(); }).Start();
+                main.Close();
+                Assert.Single(new UserLog().SelectByUserName("closer"));
+                Assert.Single(new GGAInfo().SelectByUNameAndDTime("closer", DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1)));
+            }
+            finally
+            {
                 setting.Port = saved[1];
                 setting.UPort = saved[2];
                 main.Dispose();
