@@ -102,8 +102,11 @@ namespace NtripCaster.Tests
             return new TreeNodeTypeInfo { userName = name, flagType = type, mountPoint = "M" };
         }
 
-        [Fact]
-        public void RestartedServiceCountsEachGGAOnce()
+        /// <summary>
+        /// Runs test on a shown main window over a fresh database and free ports; afterwards the
+        /// service is stopped if still running and the ports are given back.
+        /// </summary>
+        private static void OnFreePorts(Action<NtripCasterMain> test)
         {
             TestDb.Create();
             int[] saved;
@@ -112,12 +115,7 @@ namespace NtripCaster.Tests
             try
             {
                 main.Show();
-                foreach (string button in new[] { "tsBeginService_Click", "tsStopService_Click", "tsBeginService_Click" })
-                    Assert.Empty(Ui.CloseBoxes(() => Ui.Call(main, button, null, EventArgs.Empty)));
-                Delegate report = Field<Delegate>(main.tcpCommunication, "RemoteNodeStateHandler");
-                report.DynamicInvoke(Rover("r1"));
-                report.DynamicInvoke(new GGAChangeUpdateView { username = "r1", dataCount = 70, ggaData = "$GPGGA", posState = PosState.Fixed });
-                Assert.Equal("70", Field<ListView>(main, "lvUserLogInfo").Items["r1"].SubItems[10].Text);
+                test(main);
             }
             finally
             {
@@ -130,15 +128,24 @@ namespace NtripCaster.Tests
         }
 
         [Fact]
+        public void RestartedServiceCountsEachGGAOnce()
+        {
+            OnFreePorts(main =>
+            {
+                foreach (string button in new[] { "tsBeginService_Click", "tsStopService_Click", "tsBeginService_Click" })
+                    Assert.Empty(Ui.CloseBoxes(() => Ui.Call(main, button, null, EventArgs.Empty)));
+                Delegate report = Field<Delegate>(main.tcpCommunication, "RemoteNodeStateHandler");
+                report.DynamicInvoke(Rover("r1"));
+                report.DynamicInvoke(new GGAChangeUpdateView { username = "r1", dataCount = 70, ggaData = "$GPGGA", posState = PosState.Fixed });
+                Assert.Equal("70", Field<ListView>(main, "lvUserLogInfo").Items["r1"].SubItems[10].Text);
+            });
+        }
+
+        [Fact]
         public void ClosingWhileServingWaitsForTheLastEventAndGGAWrites()
         {
-            TestDb.Create();
-            int[] saved;
-            Setting setting = UseFreePorts(out saved);
-            NtripCasterMain main = new NtripCasterMain(new string[0]);
-            try
+            OnFreePorts(main =>
             {
-                main.Show();
                 Assert.Empty(Ui.CloseBoxes(() => Ui.Call(main, "tsBeginService_Click", null, EventArgs.Empty)));
                 main.ProDetailsAddItem(new LogDesc("closer", "login"));
                 Field<List<IDBGetWriteStr>>(main.tcpCommunication, "ggaList").Add(new GGAInfo("closer", DateTime.Now, "$GPGGA"));
@@ -149,13 +156,7 @@ namespace NtripCaster.Tests
                 main.Close();
                 Assert.Single(new UserLog().SelectByUserName("closer"));
                 Assert.Single(new GGAInfo().SelectByUNameAndDTime("closer", DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1)));
-            }
-            finally
-            {
-                setting.Port = saved[1];
-                setting.UPort = saved[2];
-                main.Dispose();
-            }
+            });
         }
 
         [Fact]
