@@ -1265,6 +1265,8 @@ namespace NtripCaster
 				{
 					components.Dispose();
 				}
+				//Mono的NotifyIcon(IContainer)不加入components，托盘图标需单独释放，否则退出时其终结器出错
+				ntiMinimize.Dispose();
 			}
 			base.Dispose(disposing);
             //程序同时有托盘程序，当关闭窗口的时候，使用Application.Exit()

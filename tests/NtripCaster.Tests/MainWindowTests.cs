@@ -50,6 +50,7 @@ namespace NtripCaster.Tests
                 Assert.Equal(3, Field<ImageList>(main, "imgCasterList").Images.Count);
                 Assert.Equal(14, Field<ListView>(main, "lvUserLogInfo").Columns.Count);
                 main.Close();
+                Assert.Null(Field<NotifyIcon>(main, "ntiMinimize").Icon);
             }
         }
 
